@@ -1,0 +1,10 @@
+using UnityEngine;
+
+/// <summary>
+/// Plain record. Strings are held as given, with no encoding.
+/// </summary>
+public class MapData
+{
+    public string m_path;
+    public string m_fileName;
+}

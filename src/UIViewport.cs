@@ -1,0 +1,43 @@
+using UnityEngine;
+
+/// <summary>
+/// Maps the area between two world markers, seen by sourceCamera, onto this camera's viewport.
+/// </summary>
+[RequireComponent(typeof(Camera))]
+[AddComponentMenu("NGUI/UI/Viewport Camera")]
+[ExecuteInEditMode]
+public class UIViewport : MonoBehaviour
+{
+	public Camera sourceCamera;
+	public Transform topLeft;
+	public Transform bottomRight;
+	public float fullSize = 1f;
+
+	Camera mCam;
+
+
+	void Start ()
+	{
+		mCam = camera;
+		if (sourceCamera == null) sourceCamera = Camera.main;
+	}
+
+
+	void LateUpdate ()
+	{
+		if ((topLeft != null) && (bottomRight != null))
+		{
+			Vector3 tl = sourceCamera.WorldToScreenPoint(topLeft.position);
+			Vector3 br = sourceCamera.WorldToScreenPoint(bottomRight.position);
+
+			// Screen y grows upward, so the bottom-right marker gives the rect's bottom edge.
+			// Dividing by screen size gives 0..1 viewport fractions.
+			Rect rect = new Rect(tl.x / Screen.width, br.y / Screen.height,
+				(br.x - tl.x) / Screen.width, (tl.y - br.y) / Screen.height);
+			float size = fullSize * rect.height;
+
+			if (rect != mCam.rect) mCam.rect = rect;
+			if (mCam.orthographicSize != size) mCam.orthographicSize = size;
+		}
+	}
+}
