@@ -7,5 +7,5 @@ public class ForestObstacleModel : MonoBehaviour
 {
 	[SerializeField]	protected LevelBlock m_levelBlock;
 
-	public void Stop() {	}
+	public void Stop() {	m_levelBlock.StopMove(); }
 }

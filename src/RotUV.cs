@@ -30,7 +30,7 @@ public class RotUV : MonoBehaviour {
 		m_texture.uvRect = m_uvRect;
 
 		m_audioSource.volume = SoundManager.m_sfx;
-		m_audioSource.clip = SfxManager.Instance.m_sfxClips[(int)SFX.PRESENT_ROLLET];
+		m_audioSource.clip = SfxManager.Instance.m_sfxClips[SFX.PRESENT_ROLLET];
 	}
 
 	public void SetValue(int data) {

@@ -116,7 +116,7 @@ public class SfxManager : MonoBehaviour
     /// The clip is swapped on the same source, so a sound already playing there is cut off. Stop
     /// before Play makes the new sound start from the beginning.
     /// </summary>
-    public void Play(MENU menu, int sourceIdx)
+    public void Play(MENU menu, int sourceIdx = 1)
     {
         m_sfxSource[sourceIdx].volume = SoundManager.m_sfx;
         if (m_isLoad)

@@ -45,7 +45,7 @@ public class UIComment : MonoBehaviour
     public void ViewSpeechBalloon(COMMENT_STATE state)
     {
         int size = TableData.m_chrComment[UserInfo.characterID][state].Count;
-        if (UserInfo.characterID == 0 && state == COMMENT_STATE.EVENT)
+        if (UserInfo.characterID == 0 && state == COMMENT_STATE.WEATHER)
         {
             size -= 7;
         }

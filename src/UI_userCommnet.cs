@@ -43,8 +43,8 @@ public class UI_userCommnet : MonoBehaviour
 	{
 		string str = m_input.value;
 		// Newlines and '%' are removed because '%' marks spaces when the comment is sent.
-		m_input.value = str.Replace(enter, empty);
-		m_input.value = m_input.value.Replace(lockChr, empty);
+		m_input.value = str.Replace(enter.ToString(), string.Empty);
+		m_input.value = m_input.value.Replace(lockChr.ToString(), string.Empty);
 	}
 
 	//db로 전송할 텍스트를 보낸다.

@@ -160,6 +160,40 @@ public class UnityToAndroid : MonoBehaviour {
         }
     }
 
+    public void StarbucksEventMove()
+    {
+        if (!isInit)
+        {
+            init();
+        }
+
+        try
+        {
+            firstPluginJc.CallStatic("CallStarbucksEventMove", curActivity);
+        }
+        catch (System.Exception e)
+        {
+            Debug.Log("StarbucksEventMove : " + e.Message);
+        }
+    }
+
+    public void RenreviaMove()
+    {
+        if (!isInit)
+        {
+            init();
+        }
+
+        try
+        {
+            firstPluginJc.CallStatic("CallRenreviaMove", curActivity);
+        }
+        catch (System.Exception e)
+        {
+            Debug.Log("RenreviaMove : " + e.Message);
+        }
+    }
+
     public void MarketMove()
     {
         if (!isInit)
@@ -300,6 +334,38 @@ public class UnityToAndroid : MonoBehaviour {
             isNetworkConn = true;
         else
             isNetworkConn = false;
+    }
+
+    /// <summary>
+    /// 푸시로 실행된 경우 기기가 "1" 을 보낸다.
+    /// </summary>
+    public void isPush(string push)
+    {
+
+        if (push != ZERO_STR)
+            UserInfo.m_inPush = true;
+        else
+            UserInfo.m_inPush = false;
+    }
+
+    /// <summary>
+    /// 상품 결제 요청. 결제 결과(SkuName, OrderID, TraingMoney01~04/TraingNoAds)는 결제 호스트가 PaymentMgr 로 보낸다.
+    /// </summary>
+    public void Purchase(string sku)
+    {
+        if (!isInit)
+        {
+            init();
+        }
+
+        try
+        {
+            firstPluginJc.CallStatic("CallPurchase", curActivity, sku);
+        }
+        catch (System.Exception e)
+        {
+            Debug.Log("Purchase : " + e.Message);
+        }
     }
 
 }

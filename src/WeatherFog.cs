@@ -4,7 +4,7 @@ public class WeatherFog : WeatherElemet {
 
 	protected override void OnAwake() { 
 		m_audioSource.volume = SoundManager.m_sfx;
-		m_audioSource.clip = SfxManager.Instance.m_sfxClips[(int)SFX.WEATHER_FOG];
+		m_audioSource.clip = SfxManager.Instance.m_sfxClips[SFX.WEATHER_FOG];
 		m_audioSource.Play();
 	}
 

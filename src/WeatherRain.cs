@@ -24,7 +24,7 @@ public class WeatherRain : WeatherElemet {
 		BackBlendFnc = P_VoidFnc;
 
 		m_audioSource.volume = SoundManager.m_sfx;
-		m_audioSource.clip = SfxManager.Instance.m_sfxClips[(int)SFX.WEATHER_RAIN];
+		m_audioSource.clip = SfxManager.Instance.m_sfxClips[SFX.WEATHER_RAIN];
 		m_audioSource.Play();
 
 		// Enable is called directly here because the base class never calls it.

@@ -150,3 +150,80 @@ namespace UnityEngine.Advertisements
         /// </summary>
         COUNT
     }
+
+    // 메뉴 효과음 (메뉴 사운드 테이블 0~3행)
+    public enum MENU
+    {
+        MOUSE_CLICK,
+        POP_UP,
+        POP_CLOSE,
+        BAR_SLIDE,
+    }
+
+    // 효과음 (값 = 효과음 테이블 행)
+    public enum SFX
+    {
+        GOLD = 0,
+        BREAK_SHIELD,
+        EVEMY_HIT,
+        GOLD_BOX,
+        ITEM_PICKUP,
+        PLAYER_DEATH,
+        PRESENT_OPEN,
+        PRESENT_ROLLET,
+        WEATHER_FOG,
+        WEATHER_RAIN,
+        WEATHER_SNOW,
+        WEATHER_WIND,
+    }
+
+    // 날씨 (값 = WeatherManager 프리팹 배열 인덱스, NONE 은 날씨 없음)
+    public enum WEATHER
+    {
+        NONE,
+        WIND,
+        RAIN,
+        SNOW,
+        FOG,
+    }
+
+    // 플레이어 상태
+    public enum PLAYER_STATE
+    {
+        NOMAL,
+        BOOST,
+        SWAMP,
+        IMMOTAL,
+    }
+
+    // 캐릭터 스킬 (ItemIconName.skill_IconName[값 - 1])
+    public enum SKILL
+    {
+        NONE,
+        BOOST_100,
+        BOOST_MAX_GO,
+        SHEIDE,
+        RECOVERY,
+        BOOST_UP,
+        MONEY_UP,
+        MAGNET,
+    }
+
+    // 월드 아이템
+    public enum ITEM_STATE
+    {
+        MAGNET,
+        RECOVERY,
+        BOOST,
+        SHEIDE,
+        MONEY,
+    }
+
+    // 결제 상품 (PaymentMgr.payMoney 인덱스)
+    public enum PAYMENT
+    {
+        LEVEL_1,
+        LEVEL_2,
+        LEVEL_3,
+        LEVEL_4,
+    }
