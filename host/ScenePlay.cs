@@ -1,20 +1,22 @@
 // The scene 20_Play and its prefabs, as the saved scene holds them: the player (body, box, animation,
-// render, rigidbody presets, buffs in ITEM_STATE order, boost), the ground, the game and block managers,
-// world items, weather, enemies, decorations, rank markers, the main camera with the background, and
-// the UI under "UI Root" (score, life, gold, boost gauge/time/level/ready, item bars, banners, gauges,
-// comment balloon, buff icons, rank distance, finish snapshot, pause and game-over pop-ups, present).
+// render, rigidbody presets, buffs in ITEM_STATE order, boost), the ground and the kill line under the
+// camera, the game and block managers, world items, weather, enemies, decorations, rank markers, the main
+// camera with the background, and the UI under "UI Root" (score, life, gold, boost gauge/time/level/ready,
+// item bars, level banner, gauges, comment balloon, buff icons, rank distance, finish snapshot, pause and
+// game-over pop-ups, present).
 //
-// Useful input in play (after "send StartReady GoGo" and the loading):
+// Useful input in play (shop first: send ItemView(Clone)[i] Click, i in GOLD_ITEM order: 0 magnet,
+// 1 recovery, 2 boost up, 3 shield, 4 money, 5 the 100-step boost; then send StartReady GoGo and the loading):
 //   tap                                       lift the player (each tap adds force while it rises slower than 4)
 //   send BoostButton ClickBoostButton         launch the boost (needs a charged level and a weather)
-//   send StartItems/ItemButton(Clone) Click   start item (the 100-step boost)
-//   send UseItems/ItemButton(Clone) Click     use item / skill ("UseItems/ItemButton(Clone)[1]" the next)
+//   send StartItems/ItemButton(Clone) Click   start item or start skill (the 100-step boost)
+//   send UseItems/ItemButton(Clone) Click     use item (first on the bar; "UseItems/ItemButton(Clone)[1]" the next)
 //   back                                      pause pop-up; then send PopupGameExit ClickMainMenu | ClickRestart | ClickCancle
-//   send PopupGameOver ClickContinue          continue for gold (price doubles)   show PopupGameOver
+//   send PopupGameOver ClickContinue          continue for gold (the price doubles each time)
 //   send PopupGameOver ClickMainMenu          rank update, present, 40_Empty, 10_Menu
 //   send FinishCapture ClickShare             save the end-of-run snapshot and share it
-//   show "UI Root"                            every label: Debug (game : player state), Level, Comment,
-//                                             Rank/Distance, rank marker names, pop-up texts
+//   show "UI Root"                            the labels: Debug (game state : player state), Level, Line (comment),
+//                                             Rank/Distance (next rank), Name (rank markers), pop-up texts, BaseGold
 using UnityEngine;
 using static Build;
 using static PrefabsPlay;
@@ -25,11 +27,16 @@ public static class ScenePlay
     {
         PrefabsPlay.Register();
         Scene("20_Play", BuildPlay);
+        // 프로젝트 설정의 레이어 충돌표: 아이템 레이어는 플레이어(Default)와 아이템 도우미에만 닿는다
+        int item = LayerMask.NameToLayer("WorldItem");
+        for (int layer = 1; layer < 32; layer++)
+        {
+            Physics2D.IgnoreLayerCollision(item, layer, layer != item);
+        }
     }
 
     static void BuildPlay()
     {
-        Debug.Log("TMPDBG enemy " + string.Join(",", TableData.m_enemyTable.Keys) + " boss " + string.Join(",", TableData.m_bossTable.Keys) + " chr " + TableData.m_characterTable[UserInfo.characterID].Life + "/" + TableData.m_characterTable[UserInfo.characterID].Power + "/" + TableData.m_characterTable[UserInfo.characterID].Skill + " lvl " + string.Join(",", System.Linq.Enumerable.Select(TableData.m_enemyTable.Values, v => v.m_comeInLevel + ":" + v.m_life)) + " bosshp " + string.Join(",", System.Linq.Enumerable.Select(TableData.m_bossTable.Values, v => v.m_hp)));
         // 메인 카메라: 플레이어를 따라가고 배경은 자식
         Camera cam = MainCamera(6.4f);
         cam.transform.position = new Vector3(0f, 3f, -10f);
@@ -38,6 +45,8 @@ public static class ScenePlay
         Set(back, "m_renderer", Add<Renderer>(backObj));
         Set(back, "m_blendTex", new Texture2D[] { Tex("map_blend0"), Tex("map_blend1") });
         Transform weatherPivot = At(Obj("WeatherPivot", cam.transform), 0f, 0f, 5f).transform;
+        // 화면 아래 끝: 떨어진 플레이어가 닿으면 끝 (단단한 Trap; 무적이면 그 위에 선다)
+        Box(At(Obj("DeadLine", cam.transform), 0f, -7.4f, 10f), "Trap", 10f, 1f, false);
 
         // 바닥: 시작 자리 아래의 단단한 상자
         GameObject bottom = At(Obj("Bottom"), 0f, -0.9f);
@@ -56,7 +65,9 @@ public static class ScenePlay
         GameObject model = Obj("Model", player);
         TextureSprite playerSprite = Sheet(model, 4, 1);
         Transform head = At(Obj("Head", player), 0f, 0.8f).transform;
+        // 부스트와 자석 때 켜지는 아이템 도우미: 아이템 레이어의 넓은 범위라 아이템에만 닿는다
         GameObject itemHelp = Obj("ItemHelp", player);
+        Box(itemHelp, "WorldItem", 4f, 4f);
         Add<SpriteRenderer>(itemHelp);
 
         PlayRigidbodyState rigid = Add<PlayRigidbodyState>(player);
@@ -249,7 +260,6 @@ public static class ScenePlay
         Set(debug, "m_label", Label("Debug", debug.transform));
         Set(debug, "mmm", playerMgr);
 
-        Add<ProbeTmp>(Obj("ProbeTmp"));
         GameManager game = Add<GameManager>(Obj("GameManager"));
         Set(game, "m_startItemMgr", startItems);
         Set(game, "m_useItemMgr", useItems);
@@ -372,19 +382,5 @@ public static class ScenePlay
         Set(present, "m_goldPrefab", PresentGoldPrefab);
         Set(present, "m_boxPrefab", PresentBoxPrefab);
         return present;
-    }
-}
-
-public class ProbeTmp : MonoBehaviour
-{
-    float t;
-    void Update()
-    {
-        t += Time.unscaledDeltaTime;
-        if (t < 0.5f) return;
-        t = 0;
-        if (PlayerManager.Instance == null) return;
-        Rigidbody2D rb = PlayerManager.Instance.GetComponent<Rigidbody2D>();
-        Debug.Log(string.Format("PROBE t={0:F1} y={1:F2} vy={2:F2} step={3} life={4} gold={5} st={6} gs={7} w={8} cam={9:F1} lvl={10}", Time.time, rb.position.y, rb.velocity.y, PlayInfo.PassStep, PlayInfo.UserLife, PlayInfo.PlayMoney, PlayerManager.Instance.State, GameManager.Instance.GameState, WeatherManager.Instance.weather, Camera.main.transform.position.y, PlayerBoostMgr.Instance.CurrLevel));
     }
 }
