@@ -22,6 +22,13 @@ namespace UnityEngine
     public static class Physics2D
     {
         public static Vector2 gravity = new Vector2(0f, -9.81f);
+        // The layer collision matrix of the project's settings
+        internal static readonly bool[,] s_ignore = new bool[32, 32];
+
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            s_ignore[layer1, layer2] = s_ignore[layer2, layer1] = ignore;
+        }
     }
 
     public class Rigidbody2D : Component
@@ -137,7 +144,7 @@ namespace UnityEngine
                     Collider2D a = cols[i], b = cols[j];
                     if (!a.Usable || !b.Usable) continue;
                     Rigidbody2D ra = a.Body(), rb = b.Body();
-                    if ((ra == null && rb == null) || ra == rb) continue;
+                    if ((ra == null && rb == null) || ra == rb || Physics2D.s_ignore[a.gameObject.layer, b.gameObject.layer]) continue;
                     bool trigger = a.isTrigger || b.isTrigger;
                     if (!trigger && !Dynamic(ra) && !Dynamic(rb)) continue;
                     Contact k = Find(a, b);
