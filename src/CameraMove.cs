@@ -62,8 +62,9 @@ public class CameraMove : MonoBehaviour
     {
         ZoomFnc();
 
+        //올라가기만 한다: 떨어지는 플레이어는 화면 아래 데드라인(Trap)에 닿는다
         Vector3 pos = m_myTrs.position;
-        pos.y = Mathf.Lerp(pos.y, m_playerTrs.position.y + m_offset, Time.deltaTime * m_followSpeed);
+        pos.y = Mathf.Max(pos.y, Mathf.Lerp(pos.y, m_playerTrs.position.y + m_offset, Time.deltaTime * m_followSpeed));
         pos.x = m_defaultX;
         if (m_shakeRemain > 0f)
         {
