@@ -231,6 +231,9 @@ public class GameManager : MonoBehaviour
     {
         PlayInfo.Init();
         RunInit();
+        //새 판은 날씨 없이 시작한다
+        WeatherManager.Instance.Relese();
+        WeatherManager.Instance.Finish();
 
         m_state = GAME_STATE.PLAY;
         PlayerManager.Instance.ReStart();
