@@ -1,0 +1,419 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using UnityEngine;
+using UnityEngine.Host;
+using Xunit;
+
+// The play jobs of the play core (20_Play: jobs 29, 30, 32, 33), each played through the host from the start.
+public class PlayTests
+{
+    // Signed in by itself; then the first-login present closes and a run starts (first play: comic, tutorial).
+    static string Start(params int[] items)
+    {
+        List<string> lines = new List<string> { "wait 11", "send Popups ClosePopUP", "send MenuMgr StartReady", "wait 1" };
+        lines.AddRange(items.Select(i => "send ItemView(Clone)[" + i + "] Click"));
+        lines.AddRange(new[] { "send StartReady GoGo", "wait 3", "send Toon(Clone) Ok", "wait 2", "send PlayTuto(Clone) DestoryThis", "wait 3" });
+        return string.Join("\n", lines);
+    }
+
+    // Taps four times a second, each followed by the given lines.
+    static string Taps(int count, params string[] after)
+    {
+        return string.Join("\n", Enumerable.Repeat(string.Join("\n", new[] { "tap", "wait 0.25" }.Concat(after)), count));
+    }
+
+    static string Script(params string[] lines)
+    {
+        return string.Join("\n", lines) + "\n";
+    }
+
+    // The [show] lines printed by each "> show" command, in order.
+    static List<string> Shows(string output)
+    {
+        List<string> shows = new List<string>();
+        foreach (string line in output.Split('\n').Select(l => l.TrimEnd('\r')))
+        {
+            if (line.StartsWith("> show"))
+                shows.Add("");
+            else if (line.StartsWith("[show] ") && shows.Count > 0)
+                shows[shows.Count - 1] += line.Substring(7) + "\n";
+        }
+        return shows;
+    }
+
+    static string Db(string query)
+    {
+        return MenuTests.Db(Play.Port, query);
+    }
+
+    // Job 29: the back key pauses under the exit pop-up; cancel plays on, restart begins again at step 0,
+    // main menu leaves through 40_Empty without saving the run.
+    [Fact]
+    public void BackKeyPausesAndExitPopupCancelsRestartsOrQuits()
+    {
+        string id = "play_pause_" + Guid.NewGuid().ToString("N");
+        string output = Play.Run(Script(Start(), "show RankDistance", Taps(10), "show RankDistance",
+            "back", "wait 1", "show TestDebug", "show PopupGameExit",
+            "send PopupGameExit ClickCancle", "wait 1", "show TestDebug", "show PopupGameExit",
+            "back", "wait 1", "send PopupGameExit ClickRestart", "wait 1", "show TestDebug", "show RankDistance",
+            "back", "wait 1", "send PopupGameExit ClickMainMenu", "wait 8", "show Top"), "GAME_USER_ID=" + id);
+        List<string> shows = Shows(output);
+        Assert.NotEqual(shows[0], shows[1]);
+        Assert.Equal("Debug: PAUSE : NOMAL\n", shows[2]);
+        Assert.Equal("Title: 게임을 그만 하시겠습니까?\n", shows[3]);
+        Assert.Equal("Debug: PLAY : NOMAL\n", shows[4]);
+        Assert.Equal("", shows[5]);
+        Assert.Equal("Debug: PLAY : NOMAL\n", shows[6]);
+        Assert.Equal(shows[0], shows[7]);
+        Assert.Contains("GoldLabel: 5000", shows[8]);
+        Assert.Matches(@"\[scene\] 20_Play[\s\S]*\[scene\] 40_Empty[\s\S]*\[ads\] interstitial[\s\S]*\[scene\] 10_Menu", output);
+        Assert.DoesNotContain("[social] score", output);
+        Assert.Equal(id + ",5000,0,0", Db("SelectPlayer?id=" + id));
+    }
+
+    // Job 30 and the continue price: a run ends when the lives are gone; continuing costs 500 then 1000;
+    // main menu updates the rank table, saves score and play time, reports the score, shows the ad.
+    [Fact]
+    public void GameOverContinuesForDoublingGoldThenMainMenuSavesTheRun()
+    {
+        string id = "play_over_" + Guid.NewGuid().ToString("N");
+        string output = Play.Run(Script(Start(), Taps(120), "wait 1", "show Popups",
+            "send PopupGameOver ClickContinue", "wait 1", "show TestDebug", "show Popups",
+            Taps(240), "wait 1", "show Popups", "send PopupGameOver ClickMainMenu", "wait 10", "show Top"),
+            "GAME_USER_ID=" + id, "GAME_USER_NAME=Over Tester");
+        List<string> shows = Shows(output);
+        Assert.Equal("Title: GAME OVER\nContinuePay: 500\n", shows[0]);
+        Assert.Equal("Debug: PLAY : IMMOTAL\n", shows[1]);
+        Assert.Equal("", shows[2]);
+        Assert.Equal("Title: GAME OVER\nContinuePay: 1000\n", shows[3]);
+        string score = Regex.Match(output, @"\[social\] score (\d+) ").Groups[1].Value;
+        Assert.True(int.Parse(score) > 0);
+        Assert.Matches(@"\n\d+ : Over Tester : " + score + "\r?\n", output);
+        Assert.Matches(@"\[scene\] 40_Empty[\s\S]*\[social\] score " + score + @" [\s\S]*\[ads\] interstitial[\s\S]*\[scene\] 10_Menu", output);
+        string[] player = Db("SelectPlayer?id=" + id).Split(',');
+        Assert.Equal(score, player[3]);
+        Assert.Contains("GoldLabel: " + player[1] + "\n", shows[4]);
+        Assert.True(int.Parse(Db("CheckPlayTime?id=" + id)) > 0);
+    }
+
+    // Job 32: the character's lines: the fixed "no weather" line on a refused boost, pass lines while
+    // climbing, a death line on a hit, a boost line on the start item's boost, the fixed line per item taken.
+    [Fact]
+    public void CharacterCommentsFollowTheRun()
+    {
+        string output = Play.Run(Script(Start(5), "send BoostButton ClickBoostButton", "show Comment", "wait 3", "show Comment",
+            Taps(40, "show Comment", "show TestDebug"), "send StartItems/ItemButton(Clone) Click", "show Comment", "wait 30",
+            Taps(40, "show Comment")));
+        List<string> shows = Shows(output);
+        Assert.Equal("Line: No boost in this weather!\n", shows[0]);
+        Assert.Equal("", shows[1]);
+        int hit = Enumerable.Range(1, 40).First(i => shows[2 * i + 1] == "Debug: PLAY : IMMOTAL\n");
+        Assert.Contains("Line: Nice pass!\n", shows.Skip(2).Take(2 * hit - 2));
+        Assert.Equal("Line: Ouch...\n", shows[2 * hit]);
+        Assert.Equal("Line: Boost!\n", shows[82]);
+        Assert.Contains("Line: A magnet! Gold comes to me.\n", shows.Skip(83));
+        Assert.Contains("Line: Shield on!\n", shows.Skip(83));
+    }
+
+    // Job 33: at the end of the run the snapshot is taken; share writes it where the device's share picks it
+    // up (a PNG of the screen) and hands it to the device.
+    [Fact]
+    public void FinishSnapshotIsSavedAndShared()
+    {
+        string file = Path.Combine(Application.persistentDataPath, "ScreenShot.png");
+        File.Delete(file);
+        string output = Play.Run(Script(Start(), Taps(120), "wait 1", "show Popups", "send FinishCapture ClickShare"));
+        Assert.Equal("Title: GAME OVER\nContinuePay: 500\n", Shows(output)[0]);
+        Assert.Contains("[phone] CallScreenShotShare", output);
+        byte[] png = File.ReadAllBytes(file);
+        Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, png.Take(4).ToArray());
+        Assert.Equal(720, (png[16] << 24) | (png[17] << 16) | (png[18] << 8) | png[19]);
+        Assert.Equal(1280, (png[20] << 24) | (png[21] << 16) | (png[22] << 8) | png[23]);
+    }
+}
+
+// The play core inside this process, where a rule needs a long climb or a look at the game's state: passes and
+// hits are the player's own triggers on the scene's pass lines and obstacles, as the physics would call them.
+[Collection("game")]
+public class PlayInGameTests
+{
+    static object Field(object target, string name)
+    {
+        return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
+    }
+
+    static void Wait(float seconds)
+    {
+        InGame.Do("wait " + seconds.ToString(CultureInfo.InvariantCulture));
+    }
+
+    // Back at the menu from wherever the shared game is, with its pop-ups closed.
+    static void ToMenu()
+    {
+        if (Application.loadedLevelName == "20_Play")
+        {
+            InGame.Do(GameManager.Instance.GameState == GAME_STATE.OVER ? "send PopupGameOver ClickMainMenu" : "send PopupGameExit ClickMainMenu");
+        }
+        for (int i = 0; i < 30 && Application.loadedLevelName != "10_Menu"; i++)
+        {
+            Wait(1);
+        }
+        InGame.Do("wait 2", "send Popups ClosePopUP", "send MenuTuto(Clone) DestoryThis", "send UI_Menu MainUI", "wait 1");
+        Assert.Equal("10_Menu", Application.loadedLevelName);
+    }
+
+    // A new run, with the shop's items (GOLD_ITEM order) bought first; gold is topped up as a payment would.
+    static void ToPlay(params int[] items)
+    {
+        ToMenu();
+        if (UserInfo.Gold < 3000)
+        {
+            Billing.PayForTest("gold_10000", "play-" + Guid.NewGuid().ToString("N"));
+            InGame.Do("wait 1", "send Popups ClosePopUP", "wait 1");
+        }
+        InGame.Do("send MenuMgr StartReady", "wait 1");
+        InGame.Do(items.Select(i => "send ItemView(Clone)[" + i + "] Click").ToArray());
+        InGame.Do("send StartReady GoGo", "wait 3", "send Toon(Clone) Ok", "wait 2", "send PlayTuto(Clone) DestoryThis", "wait 3");
+        for (int i = 0; i < 10 && (GameManager.Instance == null || GameManager.Instance.GameState != GAME_STATE.PLAY); i++)
+        {
+            Wait(1);
+        }
+        Assert.Equal(GAME_STATE.PLAY, GameManager.Instance.GameState);
+        Assert.Equal(0, UserInfo.characterID);
+    }
+
+    static void Touch(Collider2D collider)
+    {
+        PlayerManager.Instance.gameObject.SendMessage("OnTriggerEnter2D", collider);
+    }
+
+    // The player crosses the lowest pass line left, count times, gap seconds apart.
+    static void Pass(int count, float gap = 0.1f)
+    {
+        int layer = LayerMask.NameToLayer("Pass");
+        for (int n = 0; n < count; n++)
+        {
+            Touch(GameObject.Find("ObstacleManager").GetComponentsInChildren<Collider2D>()
+                .Where(c => c.gameObject.layer == layer).OrderBy(c => c.transform.position.y).First());
+            Wait(gap);
+        }
+    }
+
+    // An obstacle of the lowest block touches the player.
+    static void Hit()
+    {
+        Touch(GameObject.Find("ObstacleManager").GetComponentsInChildren<ForestObstacleModel>()[0].GetComponent<Collider2D>());
+        Wait(0.1f);
+    }
+
+    static string Line()
+    {
+        GameObject comment = GameObject.Find("Comment");
+        return comment == null ? "" : comment.GetComponentInChildren<UILabel>().text;
+    }
+
+    static List<string> Comments(COMMENT_STATE state)
+    {
+        return TableData.m_chrComment[UserInfo.characterID][state];
+    }
+
+    static float Pitch()
+    {
+        return ((AudioSource[])Field(BgmManager.Instance, "m_bgmSource"))[0].pitch;
+    }
+
+    static bool Active(string name)
+    {
+        return GameObject.Find(name) != null;
+    }
+
+    // Job 22: passes within the step time charge the gauge (5 a level, shown on the button, MAX with its line);
+    // without weather the button refuses with its line; in weather it launches (zoom, boost BGM, a boost line),
+    // each step spends a point, and it ends in short invincibility.
+    [Fact]
+    public void BoostChargesLaunchesInWeatherAndEndsInInvincibility()
+    {
+        ToPlay();
+        try
+        {
+            PlayerBoostMgr boost = PlayerBoostMgr.Instance;
+            UISprite button = GameObject.Find("BoostButton").GetComponent<UISprite>();
+            List<string> fixedLines = Comments(COMMENT_STATE.WEATHER);
+            Pass(6);
+            Assert.Equal(1, boost.CurrLevel);
+            Assert.Equal("booster_lv1", button.spriteName);
+            Wait(3);
+            Pass(1);
+            Assert.Equal(5, (int)Field(boost, "m_gage"));
+            Pass(5);
+            Assert.Equal("booster_lv2", button.spriteName);
+            Pass(5);
+            Assert.Equal(3, boost.CurrLevel);
+            Assert.Equal("booster_max", button.spriteName);
+            Assert.True(Active("BoostMax"));
+            Assert.Equal(fixedLines[fixedLines.Count - 1], Line());
+
+            InGame.Do("send BoostButton ClickBoostButton");
+            Assert.Equal(WEATHER.NONE, WeatherManager.Instance.weather);
+            Assert.Equal(PLAYER_STATE.NOMAL, PlayerManager.Instance.State);
+            Assert.Equal(fixedLines[fixedLines.Count - 2], Line());
+
+            while (WeatherManager.Instance.weather == WEATHER.NONE && PlayInfo.PassStep < 80)
+            {
+                Pass(1);
+            }
+            Assert.Equal(0, PlayInfo.PassStep % 20);
+            float size = Camera.main.orthographicSize;
+            int step = PlayInfo.PassStep;
+            InGame.Do("send BoostButton ClickBoostButton", "wait 1");
+            Assert.Equal(PLAYER_STATE.BOOST, PlayerManager.Instance.State);
+            Assert.False(Active("BoostMax"));
+            Assert.Contains(Line(), Comments(COMMENT_STATE.BOOST));
+            Assert.Equal(size * 1.4f, Camera.main.orthographicSize, 3);
+            Assert.Equal(1.5f, Pitch(), 3);
+
+            for (int i = 0; i < 100 && PlayerManager.Instance.State == PLAYER_STATE.BOOST; i++)
+            {
+                Wait(0.2f);
+            }
+            Wait(0.1f);
+            Assert.Equal(PLAYER_STATE.IMMOTAL, PlayerManager.Instance.State);
+            Assert.Equal(step + 15, PlayInfo.PassStep);
+            Assert.Equal(0, boost.CurrLevel);
+            Wait(1.5f);
+            Assert.Equal(PLAYER_STATE.NOMAL, PlayerManager.Instance.State);
+            Assert.Equal(size, Camera.main.orthographicSize, 3);
+            Assert.Equal(1f, Pitch(), 3);
+        }
+        finally
+        {
+            ToMenu();
+        }
+    }
+
+    // Lives and the continue price: each hit costs a life and gives invincibility (a hit then costs nothing);
+    // a hit with no life left ends the run: the snapshot and the game-over pop-up (back key refused there);
+    // continuing pays 500 here and on the server, restores the lives, and the next price is 1000.
+    [Fact]
+    public void HitsCostLivesThenContinueForDoublingGold()
+    {
+        ToPlay();
+        try
+        {
+            int life = TableData.m_characterTable[UserInfo.characterID].Life;
+            Assert.Equal(life, PlayInfo.UserLife);
+            Hit();
+            Assert.Equal(life - 1, PlayInfo.UserLife);
+            Assert.Equal(PLAYER_STATE.IMMOTAL, PlayerManager.Instance.State);
+            Assert.Contains(Line(), Comments(COMMENT_STATE.DIE));
+            Hit();
+            Assert.Equal(life - 1, PlayInfo.UserLife);
+            for (int i = 1; i < life; i++)
+            {
+                Wait(3.1f);
+                Hit();
+            }
+            Assert.Equal(GAME_STATE.PLAY, GameManager.Instance.GameState);
+            Wait(3.1f);
+            Hit();
+            Assert.Equal(GAME_STATE.OVER, GameManager.Instance.GameState);
+            InGame.Do("wait 1.5", "back", "wait 0.5");
+            Assert.False(Active("PopupGameExit/Board"));
+            Assert.True(Active("PopupGameOver/Board"));
+            Assert.Equal("500", GameObject.Find("ContinuePay").GetComponent<UILabel>().text);
+            Assert.True(Active("ShareButton"));
+            Assert.Same(CaptureMgr.Instance.m_captureTex, GameObject.Find("Photo").GetComponent<UITexture>().mainTexture);
+
+            int gold = UserInfo.Gold;
+            InGame.Do("send PopupGameOver ClickContinue", "wait 1");
+            Assert.Equal(gold - 500, UserInfo.Gold);
+            Assert.Equal(UserInfo.Gold.ToString(), MenuTests.Db(Play.Port, "SelectPlayer?id=" + UserInfo.socialD).Split(',')[1]);
+            Assert.Equal(life, PlayInfo.UserLife);
+            Assert.Equal(GAME_STATE.PLAY, GameManager.Instance.GameState);
+            Assert.Equal(PLAYER_STATE.IMMOTAL, PlayerManager.Instance.State);
+            Assert.False(Active("Snapshot"));
+            for (int i = 0; i <= life; i++)
+            {
+                Wait(3.1f);
+                Hit();
+            }
+            Wait(1.5f);
+            Assert.Equal("1000", GameObject.Find("ContinuePay").GetComponent<UILabel>().text);
+        }
+        finally
+        {
+            ToMenu();
+        }
+    }
+
+    // The start item's boost: it climbs by itself to step 100 and stops there in invincibility; no weather
+    // comes on the way and the boss of step 100 is skipped.
+    [Fact]
+    public void ItemBoostClimbsToStepHundredSkippingWeatherAndBoss()
+    {
+        ToPlay(5);
+        try
+        {
+            InGame.Do("send StartItems/ItemButton(Clone) Click", "wait 0.5");
+            Assert.Equal(PLAYER_STATE.BOOST, PlayerManager.Instance.State);
+            bool weather = false;
+            for (int i = 0; i < 120 && PlayerManager.Instance.IsItemBoost; i++)
+            {
+                weather |= WeatherManager.Instance.weather != WEATHER.NONE;
+                Wait(0.5f);
+            }
+            Assert.False(weather);
+            Assert.Equal(100, PlayInfo.PassStep);
+            Assert.Equal(PLAYER_STATE.IMMOTAL, PlayerManager.Instance.State);
+            Assert.False(PlayInfo.m_usingItemSkipBoost);
+            Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(BossControl)));
+        }
+        finally
+        {
+            ToMenu();
+        }
+    }
+
+    // Pause: the back key stops time (the player holds still), cancel lets it run again; restart begins a
+    // new run: step 0, full lives, no weather, the player back at the start.
+    [Fact]
+    public void PauseHoldsTheRunAndRestartBeginsAgain()
+    {
+        ToPlay();
+        try
+        {
+            int life = TableData.m_characterTable[UserInfo.characterID].Life;
+            Pass(3);
+            Hit();
+            InGame.Do("tap", "wait 0.1", "back", "wait 0.5");
+            Transform player = PlayerManager.Instance.transform;
+            Vector3 pos = player.position;
+            Assert.Equal(GAME_STATE.PAUSE, GameManager.Instance.GameState);
+            Assert.Equal(0f, Time.timeScale);
+            Assert.True(Active("PopupGameExit/Board"));
+            Wait(1);
+            Assert.Equal(pos, player.position);
+            InGame.Do("send PopupGameExit ClickCancle", "wait 0.5");
+            Assert.Equal(GAME_STATE.PLAY, GameManager.Instance.GameState);
+            Assert.Equal(1f, Time.timeScale);
+            Assert.False(Active("PopupGameExit/Board"));
+            Assert.NotEqual(pos, player.position);
+
+            InGame.Do("back", "wait 0.5", "send PopupGameExit ClickRestart", "wait 0.5");
+            Assert.Equal(GAME_STATE.PLAY, GameManager.Instance.GameState);
+            Assert.Equal(0, PlayInfo.PassStep);
+            Assert.Equal(life, PlayInfo.UserLife);
+            Assert.Equal(WEATHER.NONE, WeatherManager.Instance.weather);
+            Assert.True(player.localPosition.y < 0.5f);
+        }
+        finally
+        {
+            ToMenu();
+        }
+    }
+}
