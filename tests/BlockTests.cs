@@ -18,26 +18,11 @@ public class BlockTests
     const string Ready = "wait 11\nsend Popups ClosePopUP\nsend MenuTuto(Clone) DestoryThis\nsend MenuMgr StartReady\nwait 1";
     const string Load = "send StartReady GoGo\nwait 3\nsend Toon(Clone) Ok\nwait 2\nsend PlayTuto(Clone) DestoryThis\nwait 3";
 
-    static string Script(params string[] lines) => string.Join("\n", lines) + "\n";
-
     // Taps with a pause, `each` after every tap and `every` after each tenth.
     static string Taps(int count, float gap, string each, string every)
     {
         return string.Join("\n", Enumerable.Range(1, count).Select(i => "tap\nwait " + gap.ToString(CultureInfo.InvariantCulture)
             + (each == null ? "" : "\n" + each) + (i % 10 == 0 ? "\n" + every : "")));
-    }
-
-    static List<string> Shows(string output)
-    {
-        List<string> shows = new List<string>();
-        foreach (string line in output.Split('\n').Select(l => l.TrimEnd('\r')))
-        {
-            if (line.StartsWith("> show"))
-                shows.Add("");
-            else if (line.StartsWith("[show] ") && shows.Count > 0)
-                shows[shows.Count - 1] += line.Substring(7) + "\n";
-        }
-        return shows;
     }
 
     static string Db(string query) => MenuTests.Db(Play.Port, query);
@@ -79,14 +64,14 @@ public class BlockTests
         {
             Db(q + "&id=" + id);
         }
-        string output = Play.Run(Script("wait 11", "send MenuMgr StartReady", "wait 1", "show StartReady",
+        string output = Play.Run(Play.Script("wait 11", "send MenuMgr StartReady", "wait 1", "show StartReady",
             "send ItemView(Clone)[1] Click", "show Comment", "send ItemView(Clone)[5] Click", "show Comment",
             "send ItemView(Clone)[4] Click", "show Comment", "send ItemView(Clone)[5] Click", "show Comment",
             "send ItemView(Clone)[4] Click", "show Comment", "send Popups ClosePopUP", "send UI_Menu ChacterSelect", "send CharacterView LeftMove",
             "send CharacterView SelectCurrCharacter", "wait 2", "send UI_Menu MainUI", "send MenuMgr StartReady", "wait 1",
             "send ItemView(Clone)[5] Click", "show Comment", "send ItemView(Clone)[4] Click", "show Comment",
             "send StartReady GoGo", "wait 3"), "GAME_USER_ID=" + id);
-        List<string> shows = Shows(output);
+        List<string> shows = Play.Shows(output);
         Assert.Equal("Price: 300G\nPrice: 500G\nPrice: 400G\nPrice: 500G\nPrice: 600G\nPrice: 1000G\n"
             + "Comment: 구매하신 아이템은 현재 게임에서만 적용됩니다\n", shows[0]);
         Assert.Equal(new[] { "체력'1'의 캐릭터는 사용할수 없습니다", "100단계까지 한번에 이동합니다", "소지금이 부족합니다",
@@ -103,19 +88,19 @@ public class BlockTests
     {
         string id = "block_load_" + Guid.NewGuid().ToString("N");
         string again = "send StartReady GoGo\nwait 3\nsend Toon(Clone) Ok\nshow TestDebug";
-        string output = Play.Run(Script(Ready, "send StartReady GoGo", "wait 3", "send Toon(Clone) Ok", "wait 3",
+        string output = Play.Run(Play.Script(Ready, "send StartReady GoGo", "wait 3", "send Toon(Clone) Ok", "wait 3",
             "send PlayTuto(Clone) DestoryThis", "wait 3", "show TestDebug", "back", "send PopupGameExit ClickMainMenu", "wait 8",
             "send MenuMgr StartReady", "wait 1", again), "GAME_USER_ID=" + id);
         int tuto = output.IndexOf("> send PlayTuto(Clone) DestoryThis");
         Assert.True(output.IndexOf("[scene] 20_Load") < tuto && tuto < output.IndexOf("[scene] 20_Play"));
         Assert.DoesNotContain("[host] no active object PlayTuto(Clone)", output);
         Assert.Equal(1, output.Split("[host] no active object Toon(Clone)").Length - 1);
-        Assert.Equal(new[] { "Debug: PLAY : NOMAL\n", "Debug: PLAY : NOMAL\n" }, Shows(output));
+        Assert.Equal(new[] { "Debug: PLAY : NOMAL\n", "Debug: PLAY : NOMAL\n" }, Play.Shows(output));
         Assert.Equal("1", Db("SelectFirstPlay?id=" + id));
 
-        output = Play.Run(Script(Ready, again), "GAME_USER_ID=" + id);
+        output = Play.Run(Play.Script(Ready, again), "GAME_USER_ID=" + id);
         Assert.Contains("[host] no active object Toon(Clone)", output);
-        Assert.Equal("Debug: PLAY : NOMAL\n", Shows(output)[0]);
+        Assert.Equal("Debug: PLAY : NOMAL\n", Play.Shows(output)[0]);
     }
 
     // Job 21: taps climb the blocks; ten steps show the level banner; a hit costs a life (invincible a while),
@@ -123,9 +108,9 @@ public class BlockTests
     [Fact]
     public void TapsClimbStepByStepUntilHitsEndTheRun()
     {
-        string output = Play.Run(Script(Ready, Load,
+        string output = Play.Run(Play.Script(Ready, Load,
             Taps(360, 0.3f, "show LevelUpView", "show TestDebug"), "show Popups"));
-        List<string> shows = Shows(output).Where(s => s.Length > 0).ToList();
+        List<string> shows = Play.Shows(output).Where(s => s.Length > 0).ToList();
         Assert.Contains("Level: 2\n", shows);
         Assert.Contains("Debug: PLAY : IMMOTAL\n", shows);
         Assert.Equal("Debug: OVER : NOMAL\n", shows[shows.Count - 2]);
@@ -137,10 +122,10 @@ public class BlockTests
     [Fact]
     public void RankMarkersAndDistanceToTheNextRankFollowTheClimb()
     {
-        string output = RunOnOwnServer(Script(Ready, "send ItemView(Clone)[5] Click", Load,
+        string output = RunOnOwnServer(Play.Script(Ready, "send ItemView(Clone)[5] Click", Load,
             "show RankDistance", "show RankMarkers", Taps(80, 0.3f, null, "show RankDistance\nshow RankMarkers"),
             "send StartItems/ItemButton(Clone) Click", "wait 30", "show RankDistance"));
-        List<string> shows = Shows(output);
+        List<string> shows = Play.Shows(output);
         Assert.Equal("Rank: 5\nDistance: 10\n", shows[0]);
         Assert.Equal("", shows[1]);
         Assert.Contains("Name: Rival5\n", shows);
@@ -155,44 +140,9 @@ public class BlockTests
 public class BlockInGameTests : IDisposable
 {
     // Each test leaves the game at the menu.
-    public void Dispose() => ToMenu();
+    public void Dispose() => InGame.ToMenu();
 
     static void Wait(float seconds) => InGame.Do("wait " + seconds.ToString(CultureInfo.InvariantCulture));
-
-    // At the menu from wherever the shared game is, pop-ups closed.
-    static void ToMenu()
-    {
-        if (Application.loadedLevelName == "20_Play")
-        {
-            bool over = GameManager.Instance.GameState == GAME_STATE.OVER;
-            InGame.Do(over ? "wait 2" : "back", over ? "send PopupGameOver ClickMainMenu" : "send PopupGameExit ClickMainMenu");
-        }
-        for (int i = 0; i < 30 && Application.loadedLevelName != "10_Menu"; i++)
-        {
-            Wait(1);
-        }
-        InGame.Do("wait 2", "send Popups ClosePopUP", "send MenuTuto(Clone) DestoryThis", "send UI_Menu MainUI", "wait 1");
-        Assert.Equal("10_Menu", Application.loadedLevelName);
-    }
-
-    // A new run with the shop's items (GOLD_ITEM order); gold topped up as a payment would.
-    static void ToPlay(params int[] items)
-    {
-        ToMenu();
-        if (UserInfo.Gold < 3000)
-        {
-            Billing.PayForTest("gold_10000", "block-" + Guid.NewGuid().ToString("N"));
-            InGame.Do("wait 1", "send Popups ClosePopUP", "wait 1");
-        }
-        InGame.Do(new[] { "send MenuMgr StartReady", "wait 1" }.Concat(items.Select(i => "send ItemView(Clone)[" + i + "] Click"))
-            .Concat(new[] { "send StartReady GoGo", "wait 3", "send Toon(Clone) Ok", "wait 2", "send PlayTuto(Clone) DestoryThis", "wait 3" }).ToArray());
-        for (int i = 0; i < 10 && (GameManager.Instance == null || GameManager.Instance.GameState != GAME_STATE.PLAY); i++)
-        {
-            Wait(1);
-        }
-        Assert.Equal(GAME_STATE.PLAY, GameManager.Instance.GameState);
-        Assert.Equal(0, UserInfo.characterID);
-    }
 
     static PlayerManager Player => PlayerManager.Instance;
 
@@ -265,7 +215,7 @@ public class BlockInGameTests : IDisposable
     [Fact]
     public void BlocksComeInLevelsOfTenCloserAndFaster()
     {
-        ToPlay();
+        InGame.ToPlay();
         GameLevelManager levels = GameObject.Find("ObstacleManager").GetComponent<GameLevelManager>();
         List<LevelBlock> blocks = Blocks();
         Assert.Equal(new[] { 6.5f, 13f, 19.5f, 26f, 32.5f }, blocks.Select(b => b.Height));
@@ -299,7 +249,7 @@ public class BlockInGameTests : IDisposable
     [Fact]
     public void HitStopsTheBlockThatHit()
     {
-        ToPlay();
+        InGame.ToPlay();
         Transform hit = Blocks()[0].m_modelTrs[0], other = Blocks()[1].m_modelTrs[0];
         int life = PlayInfo.UserLife;
         Touch(hit);
@@ -315,7 +265,7 @@ public class BlockInGameTests : IDisposable
     [Fact]
     public void EnemiesComeByLevelTakeHitsAndDieToABoost()
     {
-        ToPlay();
+        InGame.ToPlay();
         GameLevelManager levels = GameObject.Find("ObstacleManager").GetComponent<GameLevelManager>();
         HashSet<EnemyEle> seen = new HashSet<EnemyEle>(Under<EnemyEle>("EnemyManager"));
         Assert.All(seen, e => Assert.Equal(0, e.ID));
@@ -353,7 +303,7 @@ public class BlockInGameTests : IDisposable
     [Fact]
     public void BossAtStepHundredTakesHitsDropsAndAttacks()
     {
-        ToPlay();
+        InGame.ToPlay();
         Pass(94);
         Assert.Null(UnityEngine.Object.FindObjectOfType(typeof(BossControl)));
         Pass(1);
@@ -416,7 +366,7 @@ public class BlockInGameTests : IDisposable
     [Fact]
     public void SwampHoldsAndFadesUntilLeftOrItsGaugeRunsOut()
     {
-        ToPlay();
+        InGame.ToPlay();
         for (int i = 0; i < 300 && !Blocks().Any(b => b is ForestLevel08); i++)
         {
             Pass(1);
@@ -454,7 +404,7 @@ public class BlockInGameTests : IDisposable
     [Fact]
     public void WeatherComesEveryTwentyStepsWithItsSoundAndBodyAndEndsByItself()
     {
-        ToPlay();
+        InGame.ToPlay();
         float[] normal = Physics();
         while (WeatherManager.Instance.weather == WEATHER.NONE && PlayInfo.PassStep < 200)
         {
@@ -495,7 +445,7 @@ public class BlockInGameTests : IDisposable
     [Fact]
     public void CoinsOnEnteringABlockPayAndItemsTakenStartTheirBuffs()
     {
-        ToPlay();
+        InGame.ToPlay();
         Touch(Blocks()[0].m_modelTrs[0]);
         InGame.Do("tap", "wait 2");
         List<WorldGold> coins = new List<WorldGold>();
@@ -536,7 +486,7 @@ public class BlockInGameTests : IDisposable
     [Fact]
     public void RunItemButtonsStartBuffsAndTheItemBoost()
     {
-        ToPlay(0, 3, 4, 5);
+        InGame.ToPlay(0, 3, 4, 5);
         Assert.Equal(new[] { 5 }, Under<ItemButton>("StartItems").Select(b => b.ItemIdx));
         Assert.Equal(new[] { 0, 3, 4 }, Under<ItemButton>("UseItems").Select(b => b.ItemIdx));
         InGame.Do("send UseItems/ItemButton(Clone) Click", "wait 0.1", "send UseItems/ItemButton(Clone) Click", "wait 0.1");

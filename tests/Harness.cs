@@ -65,6 +65,25 @@ public static class Play
         return Path.GetDirectoryName(file);
     }
 
+    public static string Script(params string[] lines)
+    {
+        return string.Join("\n", lines) + "\n";
+    }
+
+    // The [show] lines printed by each "> show" command, in order.
+    public static List<string> Shows(string output)
+    {
+        List<string> shows = new List<string>();
+        foreach (string line in output.Split('\n').Select(l => l.TrimEnd('\r')))
+        {
+            if (line.StartsWith("> show"))
+                shows.Add("");
+            else if (line.StartsWith("[show] ") && shows.Count > 0)
+                shows[shows.Count - 1] += line.Substring(7) + "\n";
+        }
+        return shows;
+    }
+
     // A new player each run unless GAME_USER_ID is given; env entries are "NAME=value".
     public static string Run(string script, params string[] env)
     {
@@ -128,5 +147,40 @@ public static class InGame
             Program.Command(line);
         }
         return s_log.ToString();
+    }
+
+    // At the menu from wherever the game is, its pop-ups closed.
+    public static void ToMenu()
+    {
+        if (Application.loadedLevelName == "20_Play")
+        {
+            bool over = GameManager.Instance.GameState == GAME_STATE.OVER;
+            Do(over ? "wait 2" : "back", over ? "send PopupGameOver ClickMainMenu" : "send PopupGameExit ClickMainMenu");
+        }
+        for (int i = 0; i < 30 && Application.loadedLevelName != "10_Menu"; i++)
+        {
+            Do("wait 1");
+        }
+        Do("wait 2", "send Popups ClosePopUP", "send MenuTuto(Clone) DestoryThis", "send UI_Menu MainUI", "wait 1");
+        Assert.Equal("10_Menu", Application.loadedLevelName);
+    }
+
+    // A new run with the shop's items (GOLD_ITEM order); gold topped up as a payment would.
+    public static void ToPlay(params int[] items)
+    {
+        ToMenu();
+        if (UserInfo.Gold < 3000)
+        {
+            Billing.PayForTest("gold_10000", "order-" + Guid.NewGuid().ToString("N"));
+            Do("wait 1", "send Popups ClosePopUP", "wait 1");
+        }
+        Do(new[] { "send MenuMgr StartReady", "wait 1" }.Concat(items.Select(i => "send ItemView(Clone)[" + i + "] Click"))
+            .Concat(new[] { "send StartReady GoGo", "wait 3", "send Toon(Clone) Ok", "wait 2", "send PlayTuto(Clone) DestoryThis", "wait 3" }).ToArray());
+        for (int i = 0; i < 10 && (GameManager.Instance == null || GameManager.Instance.GameState != GAME_STATE.PLAY); i++)
+        {
+            Do("wait 1");
+        }
+        Assert.Equal(GAME_STATE.PLAY, GameManager.Instance.GameState);
+        Assert.Equal(0, UserInfo.characterID);
     }
 }

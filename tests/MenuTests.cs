@@ -20,25 +20,6 @@ public class MenuTests
     const string Login = "wait 11";
     const string Clear = "send Popups ClosePopUP\nsend MenuTuto(Clone) DestoryThis\nwait 1";
 
-    static string Script(params string[] lines)
-    {
-        return string.Join("\n", lines) + "\n";
-    }
-
-    // The [show] lines printed by each "> show" command, in order.
-    static List<string> Shows(string output)
-    {
-        List<string> shows = new List<string>();
-        foreach (string line in output.Split('\n').Select(l => l.TrimEnd('\r')))
-        {
-            if (line.StartsWith("> show"))
-                shows.Add("");
-            else if (line.StartsWith("[show] ") && shows.Count > 0)
-                shows[shows.Count - 1] += line.Substring(7) + "\n";
-        }
-        return shows;
-    }
-
     static int Count(string output, string text)
     {
         return Regex.Matches(output, Regex.Escape(text)).Count;
@@ -81,9 +62,9 @@ public class MenuTests
                     try { new TcpClient("127.0.0.1", port).Dispose(); break; }
                     catch (SocketException) { Thread.Sleep(100); }
                 }
-                string output = Play.Run(Script(Login, "show Top", "show Popups", "send Popups ClosePopUP",
+                string output = Play.Run(Play.Script(Login, "show Top", "show Popups", "send Popups ClosePopUP",
                     "send StarbucksEvent(Clone) Click", "show GoldBoxEvent(Clone)"), "GAME_SERVER_PORT=" + port);
-                List<string> shows = Shows(output);
+                List<string> shows = Play.Shows(output);
                 Assert.Contains("GoldLabel: 5000", shows[0]);
                 Assert.Contains("Title: 첫 접속 축하금", shows[1]);
                 Assert.Contains("Gold5000: 5000 Gold", shows[1]);
@@ -104,7 +85,7 @@ public class MenuTests
     [Fact]
     public void CharacterCardsShowInfoAndButtonAndStopAtTheEnds()
     {
-        string output = Play.Run(Script(Login, Clear, "send UI_Menu ChacterSelect", "wait 1",
+        string output = Play.Run(Play.Script(Login, Clear, "send UI_Menu ChacterSelect", "wait 1",
             "show CharacterInfo", "show CharacterButtons",
             "send CharacterView RightMove", "wait 1", "show CharacterInfo", "show CharacterButtons",
             "send CharacterView RightMove", "send CharacterView RightMove", "send CharacterView RightMove", "wait 1",
@@ -112,7 +93,7 @@ public class MenuTests
             "send CharacterView LeftMove", "send CharacterView LeftMove", "send CharacterView LeftMove",
             "send CharacterView LeftMove", "wait 1", "show CharacterInfo",
             "back", "wait 1", "show CharacterInfo", "show Popups"));
-        List<string> shows = Shows(output);
+        List<string> shows = Play.Shows(output);
         Assert.Contains("Name: Pip\nPrice: 획득 완료", shows[0]);
         Assert.Equal("Text: 사용중\n", shows[1]);
         Assert.Contains("Name: Bolt\nPrice: 3000\nSkillLabel: 100 단계까지 단숨에 이동!", shows[2]);
@@ -129,17 +110,17 @@ public class MenuTests
     public void ChangedCharacterIsKeptForTheNextLogin()
     {
         string id = "GAME_USER_ID=menu_change";
-        string output = Play.Run(Script(Login, Clear, "send UI_Menu ChacterSelect", "send CharacterView RightMove",
+        string output = Play.Run(Play.Script(Login, Clear, "send UI_Menu ChacterSelect", "send CharacterView RightMove",
             "send ShopMgr BuyCurrCharacter", "send Confirm Ok", "wait 2", "send Popups ClosePopUP",
             "send CharacterView LeftMove", "send CharacterView SelectCurrCharacter", "wait 2", "show Top",
             "send CharacterView RightMove", "show CharacterButtons", "send CharacterView SelectCurrCharacter", "wait 2",
             "show CharacterButtons"), id);
-        List<string> shows = Shows(output);
+        List<string> shows = Play.Shows(output);
         Assert.EndsWith(": 0\n", shows[0]);
         Assert.Equal("Text: 선택\n", shows[1]);
         Assert.Equal("Text: 사용중\n", shows[2]);
 
-        shows = Shows(Play.Run(Script(Login, "show Top", "send UI_Menu ChacterSelect", "wait 1", "show CharacterInfo"), id));
+        shows = Play.Shows(Play.Run(Play.Script(Login, "show Top", "send UI_Menu ChacterSelect", "wait 1", "show CharacterInfo"), id));
         Assert.EndsWith(": 1\n", shows[0]);
         Assert.Contains("Name: Bolt", shows[1]);
     }
@@ -149,12 +130,12 @@ public class MenuTests
     [Fact]
     public void BuyingACharacterCostsGoldOrAsksToTopUp()
     {
-        string output = Play.Run(Script(Login, Clear, "send UI_Menu ChacterSelect", "send CharacterView RightMove",
+        string output = Play.Run(Play.Script(Login, Clear, "send UI_Menu ChacterSelect", "send CharacterView RightMove",
             "send ShopMgr BuyCurrCharacter", "wait 1", "show Popups", "send Confirm Ok", "wait 2",
             "show Popups", "show Top", "show CharacterInfo", "send Popups ClosePopUP", "wait 1",
             "send CharacterView RightMove", "send ShopMgr BuyCurrCharacter", "wait 1", "show Popups",
             "send Confirm Ok", "wait 1", "show Popups"), "GAME_USER_ID=menu_buy");
-        List<string> shows = Shows(output);
+        List<string> shows = Play.Shows(output);
         Assert.Equal("Comment: 3000 Gold로\\n 구매하시겠습니까\n", shows[0]);
         Assert.Equal("Text: 구매가 완료 되었습니다.\n", shows[1]);
         Assert.Contains("GoldLabel: 2000", shows[2]);
@@ -172,10 +153,10 @@ public class MenuTests
     {
         Db("InsertPlayer?id=menu_info&name=x");
         Db("UpdatePlayTime?id=menu_info&time=3725");
-        string output = Play.Run(Script(Login, "send UI_Menu ViewUserInfo", "wait 1", "show Popups"),
+        string output = Play.Run(Play.Script(Login, "send UI_Menu ViewUserInfo", "wait 1", "show Popups"),
             "GAME_USER_ID=menu_info", "GAME_USER_NAME=Info Tester");
         string rank = Db("CheckOverallRanking?id=menu_info");
-        Assert.Equal("Name: Info Tester\nRank: " + rank + "\nPlayTime: 1시 2분 5초\n", Shows(output)[0]);
+        Assert.Equal("Name: Info Tester\nRank: " + rank + "\nPlayTime: 1시 2분 5초\n", Play.Shows(output)[0]);
     }
 
     // Job 11: the sound sliders are saved to the PlayerPrefs file when the pop-up closes.
@@ -185,7 +166,7 @@ public class MenuTests
         string prefs = Path.Combine(Path.GetTempPath(), "menu-sound-" + Guid.NewGuid().ToString("N") + ".txt");
         try
         {
-            Play.Run(Script(Login, Clear, "send UI_Menu ViewUserInfo", "wait 1", "send BgmSlider ValueUpdate 0.5",
+            Play.Run(Play.Script(Login, Clear, "send UI_Menu ViewUserInfo", "wait 1", "send BgmSlider ValueUpdate 0.5",
                 "send SfxSlider ValueUpdate 0.25", "send Popups ClosePopUP", "wait 2"), "GAME_PREFS=" + prefs);
             string[] lines = File.ReadAllLines(prefs);
             Assert.Contains("f\tinfo_bgm\t0.5", lines);
@@ -203,11 +184,11 @@ public class MenuTests
     public void UserCommentDropsPercentAndComesBackNextLogin()
     {
         string id = "GAME_USER_ID=menu_comment";
-        string output = Play.Run(Script(Login, Clear, "send CommentInput set_value hi% there", "show UserComment",
+        string output = Play.Run(Play.Script(Login, Clear, "send CommentInput set_value hi% there", "show UserComment",
             "send CommentInput OnUpdate", "wait 2"), id);
-        Assert.Equal("CommentLabel: hi there\n", Shows(output)[0]);
+        Assert.Equal("CommentLabel: hi there\n", Play.Shows(output)[0]);
         Assert.Equal("hi%there", Db("SelectTalk?id=menu_comment"));
-        Assert.Equal("CommentLabel: hi there\n", Shows(Play.Run(Script(Login, "show UserComment"), id))[0]);
+        Assert.Equal("CommentLabel: hi there\n", Play.Shows(Play.Run(Play.Script(Login, "show UserComment"), id))[0]);
     }
 
     // Job 13: the first KakaoTalk share opens the link and, back in the app, gives 1000 gold with the
@@ -215,10 +196,10 @@ public class MenuTests
     [Fact]
     public void FirstShareRewardsOnceLaterSharesOnlyOpenTheLink()
     {
-        string output = Play.Run(Script(Login, Clear, "send UI_Menu KakaoTalk", "wait 1", "focus", "wait 1",
+        string output = Play.Run(Play.Script(Login, Clear, "send UI_Menu KakaoTalk", "wait 1", "focus", "wait 1",
             "show Top", "show Popups", "send Popups ClosePopUP", "wait 1",
             "send UI_Menu KakaoTalk", "wait 1", "focus", "wait 1", "show Top", "show Popups"), "GAME_USER_ID=menu_share");
-        List<string> shows = Shows(output);
+        List<string> shows = Play.Shows(output);
         Assert.Equal(2, Count(output, "[phone] sendKakaoTalkLink"));
         Assert.Contains("GoldLabel: 6000", shows[0]);
         Assert.Equal("Title: 카카오톡 친구초대 포상금\nGold1000: 1000 Gold\n", shows[1]);
@@ -233,13 +214,13 @@ public class MenuTests
     public void ShareRewardOwedIsPaidAtTheNextLogin()
     {
         string id = "GAME_USER_ID=menu_owed";
-        Play.Run(Script(Login, Clear, "send UI_Menu KakaoTalk", "wait 1"), id);
+        Play.Run(Play.Script(Login, Clear, "send UI_Menu KakaoTalk", "wait 1"), id);
         Assert.Equal("2", Db("SelectKakaoLink?id=menu_owed"));
-        List<string> shows = Shows(Play.Run(Script(Login, "show Top", "show Popups"), id));
+        List<string> shows = Play.Shows(Play.Run(Play.Script(Login, "show Top", "show Popups"), id));
         Assert.Contains("GoldLabel: 6000", shows[0]);
         Assert.Contains("Title: 카카오톡 친구초대 포상금", shows[1]);
         Assert.Equal("1", Db("SelectKakaoLink?id=menu_owed"));
-        Assert.Contains("GoldLabel: 6000", Shows(Play.Run(Script(Login, "show Top"), id))[0]);
+        Assert.Contains("GoldLabel: 6000", Play.Shows(Play.Run(Play.Script(Login, "show Top"), id))[0]);
     }
 
     // Job 14: the gold box: the box animation runs (back is locked meanwhile), then the prize's gold and
@@ -248,9 +229,9 @@ public class MenuTests
     public void GoldBoxGivesAPrizeUntilAllAreOpened()
     {
         string again = "send Popups ClosePopUP\nsend GoldBoxEvent(Clone) IconClick\nwait 3";
-        string output = Play.Run(Script(Login, Clear, "send GoldBoxEvent(Clone) IconClick", "wait 1", "back",
+        string output = Play.Run(Play.Script(Login, Clear, "send GoldBoxEvent(Clone) IconClick", "wait 1", "back",
             "wait 1", "show Popups", "wait 2", "show Top", "show Popups", again, again, again, "show Popups"));
-        List<string> shows = Shows(output);
+        List<string> shows = Play.Shows(output);
         Assert.Equal("", shows[0]);
         Match prize = Regex.Match(shows[2], "^Title: 당첨\nGold(\\d+): ");
         Assert.True(prize.Success, shows[2]);
@@ -264,9 +245,9 @@ public class MenuTests
     public void PushRewardAndLinksOpenedByTheDevice()
     {
         Db("InsertPlayer?id=menu_push&name=x");
-        string output = Play.Run(Script(Login, "show Top", "show Popups", "send Popups ClosePopUP",
+        string output = Play.Run(Play.Script(Login, "show Top", "show Popups", "send Popups ClosePopUP",
             "send NoticeMgr OpenNotice", "send UI_Menu RenreviaWeb"), "GAME_USER_ID=menu_push", "GAME_PUSH=1");
-        List<string> shows = Shows(output);
+        List<string> shows = Play.Shows(output);
         Assert.Contains("GoldLabel: 500", shows[0]);
         Assert.Equal("Title: 푸쉬 알람 포상금\nGold500: 500 Gold\n", shows[1]);
         Assert.Contains("[phone] CallNotificationView", output);
@@ -278,9 +259,9 @@ public class MenuTests
     [Fact]
     public void BackClosesPopupThenAsksToQuit()
     {
-        string output = Play.Run(Script(Login, "back", "wait 1", "show Popups", "send MenuTuto(Clone) DestoryThis",
+        string output = Play.Run(Play.Script(Login, "back", "wait 1", "show Popups", "send MenuTuto(Clone) DestoryThis",
             "send UI_Menu AdsView", "back", "wait 1", "show Popups", "send Confirm Ok", "wait 1"));
-        List<string> shows = Shows(output);
+        List<string> shows = Play.Shows(output);
         Assert.Equal("", shows[0]);
         Assert.Contains("[ads] interstitial", output);
         Assert.Equal("Comment: 게임을 종료하시겠습니까\n", shows[1]);
@@ -291,10 +272,10 @@ public class MenuTests
     [Fact]
     public void WithoutAnAdQuitWaitsAndBackIsLocked()
     {
-        string output = Play.Run(Script(Login, Clear, "back", "wait 1", "show Popups", "send Confirm Ok", "wait 2",
+        string output = Play.Run(Play.Script(Login, Clear, "back", "wait 1", "show Popups", "send Confirm Ok", "wait 2",
             "back", "wait 1", "show Popups", "send UI_Menu AdsView", "wait 1"), "GAME_AD_FAIL=1");
-        Assert.Equal("Comment: 게임을 종료하시겠습니까\n", Shows(output)[0]);
-        Assert.Equal("", Shows(output)[1]);
+        Assert.Equal("Comment: 게임을 종료하시겠습니까\n", Play.Shows(output)[0]);
+        Assert.Equal("", Play.Shows(output)[1]);
         Assert.DoesNotContain("[app] Quit", output);
         Assert.DoesNotContain("[ads] interstitial", output);
     }
@@ -304,9 +285,9 @@ public class MenuTests
     [Fact]
     public void UnpaidPurchaseCreditsNothing()
     {
-        string output = Play.Run(Script(Login, Clear, "send UI_Menu PaymentPopup", "wait 1", "show Popups",
+        string output = Play.Run(Play.Script(Login, Clear, "send UI_Menu PaymentPopup", "wait 1", "show Popups",
             "send UnityToAndroid Purchase gold_10000", "wait 2", "show Top", "show Popups"), "GAME_USER_ID=menu_unpaid");
-        List<string> shows = Shows(output);
+        List<string> shows = Play.Shows(output);
         Assert.Equal("NoAdsPrice: 광고 제거\n", shows[0]);
         Assert.Contains("[billing] CallPurchase gold_10000 unpaid", output);
         Assert.Contains("GoldLabel: 5000", shows[1]);
@@ -318,7 +299,7 @@ public class MenuTests
     [Fact]
     public void AchievementsAndLeaderboardOpen()
     {
-        string output = Play.Run(Script(Login, "send MenuMgr ShowAchievementsUI", "send MenuMgr ShowLeaderboardUI"));
+        string output = Play.Run(Play.Script(Login, "send MenuMgr ShowAchievementsUI", "send MenuMgr ShowLeaderboardUI"));
         Assert.Contains("[social] achievements UI", output);
         Assert.Contains("[social] leaderboard UI", output);
     }
@@ -327,11 +308,11 @@ public class MenuTests
     [Fact]
     public void SmallMenuPartsDoTheirOneThing()
     {
-        string output = Play.Run(Script(Login, "send UnityAds ADClick", "send ButtonTest Click", "show Top"),
+        string output = Play.Run(Play.Script(Login, "send UnityAds ADClick", "send ButtonTest Click", "show Top"),
             "GAME_USER_ID=menu_small");
         Assert.Contains("AD init waiting...", output);
         Assert.Contains("\naaa\n", output.Replace("\r", ""));
-        Assert.Contains("DebugLabel: True : menu_small : Player1 : 0", Shows(output)[0]);
+        Assert.Contains("DebugLabel: True : menu_small : Player1 : 0", Play.Shows(output)[0]);
     }
 }
 

@@ -27,25 +27,6 @@ public class PlayTests
         return string.Join("\n", Enumerable.Repeat(string.Join("\n", new[] { "tap", "wait 0.25" }.Concat(after)), count));
     }
 
-    static string Script(params string[] lines)
-    {
-        return string.Join("\n", lines) + "\n";
-    }
-
-    // The [show] lines printed by each "> show" command, in order.
-    static List<string> Shows(string output)
-    {
-        List<string> shows = new List<string>();
-        foreach (string line in output.Split('\n').Select(l => l.TrimEnd('\r')))
-        {
-            if (line.StartsWith("> show"))
-                shows.Add("");
-            else if (line.StartsWith("[show] ") && shows.Count > 0)
-                shows[shows.Count - 1] += line.Substring(7) + "\n";
-        }
-        return shows;
-    }
-
     static string Db(string query)
     {
         return MenuTests.Db(Play.Port, query);
@@ -57,12 +38,12 @@ public class PlayTests
     public void BackKeyPausesAndExitPopupCancelsRestartsOrQuits()
     {
         string id = "play_pause_" + Guid.NewGuid().ToString("N");
-        string output = Play.Run(Script(Start(), "show RankDistance", Taps(10), "show RankDistance",
+        string output = Play.Run(Play.Script(Start(), "show RankDistance", Taps(10), "show RankDistance",
             "back", "wait 1", "show TestDebug", "show PopupGameExit",
             "send PopupGameExit ClickCancle", "wait 1", "show TestDebug", "show PopupGameExit",
             "back", "wait 1", "send PopupGameExit ClickRestart", "wait 1", "show TestDebug", "show RankDistance",
             "back", "wait 1", "send PopupGameExit ClickMainMenu", "wait 8", "show Top"), "GAME_USER_ID=" + id);
-        List<string> shows = Shows(output);
+        List<string> shows = Play.Shows(output);
         Assert.NotEqual(shows[0], shows[1]);
         Assert.Equal("Debug: PAUSE : NOMAL\n", shows[2]);
         Assert.Equal("Title: 게임을 그만 하시겠습니까?\n", shows[3]);
@@ -82,11 +63,11 @@ public class PlayTests
     public void GameOverContinuesForDoublingGoldThenMainMenuSavesTheRun()
     {
         string id = "play_over_" + Guid.NewGuid().ToString("N");
-        string output = Play.Run(Script(Start(), Taps(120), "wait 1", "show Popups",
+        string output = Play.Run(Play.Script(Start(), Taps(120), "wait 1", "show Popups",
             "send PopupGameOver ClickContinue", "wait 1", "show TestDebug", "show Popups",
             Taps(240), "wait 1", "show Popups", "send PopupGameOver ClickMainMenu", "wait 10", "show Top"),
             "GAME_USER_ID=" + id, "GAME_USER_NAME=Over Tester");
-        List<string> shows = Shows(output);
+        List<string> shows = Play.Shows(output);
         Assert.Equal("Title: GAME OVER\nContinuePay: 500\n", shows[0]);
         Assert.Equal("Debug: PLAY : IMMOTAL\n", shows[1]);
         Assert.Equal("", shows[2]);
@@ -106,10 +87,10 @@ public class PlayTests
     [Fact]
     public void CharacterCommentsFollowTheRun()
     {
-        string output = Play.Run(Script(Start(5), "send BoostButton ClickBoostButton", "show Comment", "wait 3", "show Comment",
+        string output = Play.Run(Play.Script(Start(5), "send BoostButton ClickBoostButton", "show Comment", "wait 3", "show Comment",
             Taps(40, "show Comment", "show TestDebug"), "send StartItems/ItemButton(Clone) Click", "show Comment", "wait 30",
             Taps(40, "show Comment")));
-        List<string> shows = Shows(output);
+        List<string> shows = Play.Shows(output);
         Assert.Equal("Line: No boost in this weather!\n", shows[0]);
         Assert.Equal("", shows[1]);
         int hit = Enumerable.Range(1, 40).First(i => shows[2 * i + 1] == "Debug: PLAY : IMMOTAL\n");
@@ -127,8 +108,8 @@ public class PlayTests
     {
         string file = Path.Combine(Application.persistentDataPath, "ScreenShot.png");
         File.Delete(file);
-        string output = Play.Run(Script(Start(), Taps(120), "wait 1", "show Popups", "send FinishCapture ClickShare"));
-        Assert.Equal("Title: GAME OVER\nContinuePay: 500\n", Shows(output)[0]);
+        string output = Play.Run(Play.Script(Start(), Taps(120), "wait 1", "show Popups", "send FinishCapture ClickShare"));
+        Assert.Equal("Title: GAME OVER\nContinuePay: 500\n", Play.Shows(output)[0]);
         Assert.Contains("[phone] CallScreenShotShare", output);
         byte[] png = File.ReadAllBytes(file);
         Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, png.Take(4).ToArray());
@@ -150,41 +131,6 @@ public class PlayInGameTests
     static void Wait(float seconds)
     {
         InGame.Do("wait " + seconds.ToString(CultureInfo.InvariantCulture));
-    }
-
-    // Back at the menu from wherever the shared game is, with its pop-ups closed.
-    static void ToMenu()
-    {
-        if (Application.loadedLevelName == "20_Play")
-        {
-            InGame.Do(GameManager.Instance.GameState == GAME_STATE.OVER ? "send PopupGameOver ClickMainMenu" : "send PopupGameExit ClickMainMenu");
-        }
-        for (int i = 0; i < 30 && Application.loadedLevelName != "10_Menu"; i++)
-        {
-            Wait(1);
-        }
-        InGame.Do("wait 2", "send Popups ClosePopUP", "send MenuTuto(Clone) DestoryThis", "send UI_Menu MainUI", "wait 1");
-        Assert.Equal("10_Menu", Application.loadedLevelName);
-    }
-
-    // A new run, with the shop's items (GOLD_ITEM order) bought first; gold is topped up as a payment would.
-    static void ToPlay(params int[] items)
-    {
-        ToMenu();
-        if (UserInfo.Gold < 3000)
-        {
-            Billing.PayForTest("gold_10000", "play-" + Guid.NewGuid().ToString("N"));
-            InGame.Do("wait 1", "send Popups ClosePopUP", "wait 1");
-        }
-        InGame.Do("send MenuMgr StartReady", "wait 1");
-        InGame.Do(items.Select(i => "send ItemView(Clone)[" + i + "] Click").ToArray());
-        InGame.Do("send StartReady GoGo", "wait 3", "send Toon(Clone) Ok", "wait 2", "send PlayTuto(Clone) DestoryThis", "wait 3");
-        for (int i = 0; i < 10 && (GameManager.Instance == null || GameManager.Instance.GameState != GAME_STATE.PLAY); i++)
-        {
-            Wait(1);
-        }
-        Assert.Equal(GAME_STATE.PLAY, GameManager.Instance.GameState);
-        Assert.Equal(0, UserInfo.characterID);
     }
 
     static void Touch(Collider2D collider)
@@ -238,7 +184,7 @@ public class PlayInGameTests
     [Fact]
     public void BoostChargesLaunchesInWeatherAndEndsInInvincibility()
     {
-        ToPlay();
+        InGame.ToPlay();
         try
         {
             PlayerBoostMgr boost = PlayerBoostMgr.Instance;
@@ -292,7 +238,7 @@ public class PlayInGameTests
         }
         finally
         {
-            ToMenu();
+            InGame.ToMenu();
         }
     }
 
@@ -302,7 +248,7 @@ public class PlayInGameTests
     [Fact]
     public void HitsCostLivesThenContinueForDoublingGold()
     {
-        ToPlay();
+        InGame.ToPlay();
         try
         {
             int life = TableData.m_characterTable[UserInfo.characterID].Life;
@@ -347,7 +293,7 @@ public class PlayInGameTests
         }
         finally
         {
-            ToMenu();
+            InGame.ToMenu();
         }
     }
 
@@ -356,7 +302,7 @@ public class PlayInGameTests
     [Fact]
     public void ItemBoostClimbsToStepHundredSkippingWeatherAndBoss()
     {
-        ToPlay(5);
+        InGame.ToPlay(5);
         try
         {
             InGame.Do("send StartItems/ItemButton(Clone) Click", "wait 0.5");
@@ -375,7 +321,7 @@ public class PlayInGameTests
         }
         finally
         {
-            ToMenu();
+            InGame.ToMenu();
         }
     }
 
@@ -384,7 +330,7 @@ public class PlayInGameTests
     [Fact]
     public void PauseHoldsTheRunAndRestartBeginsAgain()
     {
-        ToPlay();
+        InGame.ToPlay();
         try
         {
             int life = TableData.m_characterTable[UserInfo.characterID].Life;
@@ -413,7 +359,7 @@ public class PlayInGameTests
         }
         finally
         {
-            ToMenu();
+            InGame.ToMenu();
         }
     }
 }
