@@ -159,6 +159,7 @@ public class MenuMgr : MonoBehaviour
             //캐릭터 변경에 실패 했습니다.
             UI_popupManager.Instance.OpenPopUP(UI_popupManager.POPUP.MESSAGE);
             UI_popupManager.Instance.AlertMassege("캐릭터 변경에 실패 했습니다.");
+            m_uiMenu.DisableLock();
         }
     }
 

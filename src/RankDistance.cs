@@ -75,7 +75,7 @@ public class RankDistance : MonoBehaviour
 		}
 		
 		//ジャンプで一気に超えた場合を考慮した作り
-		if (RankTable.m_rankUser[currRank].clearStep == PlayInfo.PassStep)
+		while (RankTable.m_rankUser[currRank].clearStep <= PlayInfo.PassStep)
 		{
 			oldStep	= RankTable.m_rankUser[currRank].clearStep;
 			oldDistance = 0;

@@ -81,7 +81,9 @@ public class UseItemManager : PlayItemManager {
             case GOLD_ITEM.MONEY_UP: m_itemBuff.MoneyBuff(true);                
                 break;
         }
-        m_itemIcons.Remove(gold_Item);
+        if(returnValue) {
+            m_itemIcons.Remove(gold_Item);
+        }
         return returnValue;
     }
 
@@ -107,7 +109,9 @@ public class UseItemManager : PlayItemManager {
                 m_itemBuff.MagnetWorldItem(true);                
                 break;
         }
-        m_skillItemBtn = null;
+        if(returnValue && skill_Item.ItemLength == 1) {
+            m_skillItemBtn = null;
+        }
         return returnValue;
     }
 }
