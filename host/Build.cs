@@ -1,6 +1,7 @@
 // The host's editor: builds scene objects and prefab templates as Unity would load them from the saved
 // scenes and prefabs (objects, components, serialized fields, animation clips). Art and sound are blank.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Host;
 
@@ -109,6 +110,16 @@ public static class Build
         Add<UISprite>(obj).spriteName = spriteName;
         Add<BoxCollider>(obj);
         return Add<UIButton>(obj);
+    }
+
+    // 버튼에 걸린 핸들러: "오브젝트.메서드" (인자로 버튼을 가르면 "오브젝트.메서드 인자") -> 그 버튼.
+    // send 는 그 버튼이 화면에 있을 때 (판이 켜져 있을 때), 터치 영역이 켜져 있을 때만 닿는다
+    public static readonly Dictionary<string, GameObject> Touches = new Dictionary<string, GameObject>();
+
+    public static UIButton Touch(string handler, UIButton button)
+    {
+        Touches[handler] = button.gameObject;
+        return button;
     }
 
     // 코드가 켜야 도는 트윈 (인스펙터에서 꺼 둔 것)

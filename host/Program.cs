@@ -3,7 +3,11 @@
 // a line each, from standard input or from the file named as the first argument:
 //   send <object> <Method> [arg]   a touch on the button wired to that handler (SendMessage on the active
 //                                  object of that name or /path; "Name[2]" is the third sibling of that name;
-//                                  a name with spaces goes in quotes; the arg is the rest of the line)
+//                                  a name with spaces goes in quotes; the arg is the rest of the line);
+//                                  refused with a "[host] refused" line when no player could touch it: a button
+//                                  whose pop-up board is hidden, a button the game greyed (collider off), and
+//                                  the billing host's and the phone's messages (PaymentMgr's, UnityToAndroid's
+//                                  isPush and isNetwork: GAME_PUSH and network on|off stand for those)
 //   tap                            a touch on the play area (PlayerInput's OnPress, press then release)
 //   back                           the phone's back key, for one frame
 //   focus                          the app goes to the back and comes to the front again
@@ -27,6 +31,7 @@
 //           send CommentInput set_value hi there   send CommentInput OnUpdate        (typing, then done)
 //           send UnityAds ADClick                  send ButtonTest Click
 //           send UnityToAndroid Purchase gold_10000 | gold_50000 | gold_100000 | gold_250000 | no_ads
+//                                                  (the payment pop-up's products: while it is open; no_ads not once owned)
 //           show Top | show CharacterInfo | show Popups | show UserComment
 //   start:  send ItemView(Clone)[0] Click ... [5]  send StartReady GoGo               show StartReady
 //   load:   send Toon(Clone) Ok                    send PlayTuto(Clone) DestoryThis
@@ -236,6 +241,12 @@ public static class Program
             Engine.Log("[host] no active object " + target);
             return;
         }
+        string refused = Refused(obj, method, arg);
+        if (refused != null)
+        {
+            Engine.Log("[host] refused " + target + " " + method + (arg != null ? " " + arg : "") + ": " + refused);
+            return;
+        }
         if (arg == null)
         {
             obj.SendMessage(method);
@@ -256,6 +267,36 @@ public static class Program
             }
         }
         obj.SendMessage(method, value);
+    }
+
+    // 플레이어가 닿을 수 없는 핸들러면 그 까닭: 결제 호스트나 기기의 답, 꺼진 판의 버튼, 회색 버튼
+    static string Refused(GameObject obj, string method, string arg)
+    {
+        if (obj.GetComponent<PaymentMgr>() != null)
+        {
+            return "PaymentMgr's messages are the billing host's answers, not a touch";
+        }
+        if (obj.GetComponent<UnityToAndroid>() != null && (method == "isPush" || method == "isNetwork"))
+        {
+            return "the phone's message, not a touch (" + (method == "isPush" ? "GAME_PUSH" : "network on|off") + " stands for it)";
+        }
+        GameObject button;
+        if (!(arg != null && Build.Touches.TryGetValue(obj.name + "." + method + " " + arg, out button))
+            && !Build.Touches.TryGetValue(obj.name + "." + method, out button))
+        {
+            return null;
+        }
+        if (button == null || !button.activeInHierarchy || !OnScreen(button.transform))
+        {
+            return button == null ? "its button is not on screen"
+                : "its button " + button.name + " is not on screen (" + button.transform.parent.parent.name + "'s board is hidden)";
+        }
+        Collider collider = button.GetComponent<Collider>();
+        if (collider != null && !collider.enabled)
+        {
+            return "its button " + button.name + " is greyed out (collider off)";
+        }
+        return null;
     }
 
     static object Convert(string arg, Type type)

@@ -12,8 +12,10 @@
 //   send StartItems/ItemButton(Clone) Click   start item or start skill (the 100-step boost)
 //   send UseItems/ItemButton(Clone) Click     use item (first on the bar; "UseItems/ItemButton(Clone)[1]" the next)
 //   back                                      pause pop-up; then send PopupGameExit ClickMainMenu | ClickRestart | ClickCancle
-//   send PopupGameOver ClickContinue          continue for gold (the price doubles each time)
-//   send PopupGameOver ClickMainMenu          rank update, present, 40_Empty, 10_Menu
+//                                             (only while its board is up)
+//   send PopupGameOver ClickContinue          continue for gold (the price doubles each time; only while the game-over
+//                                             board is up and with gold enough: the button is greyed otherwise)
+//   send PopupGameOver ClickMainMenu          rank update, present, 40_Empty, 10_Menu (only while the board is up)
 //   send FinishCapture ClickShare             save the end-of-run snapshot and share it
 //   show "UI Root"                            the labels: Debug (game state : player state), Level, Line (comment),
 //                                             Rank/Distance (next rank), Name (rank markers), pop-up texts, BaseGold
@@ -339,9 +341,9 @@ public static class ScenePlay
         GameObject board = Off(Obj("Board", popup.gameObject));
         Sprite("Back", board.transform, "popup_back");
         Label("Title", board.transform, "게임을 그만 하시겠습니까?");
-        Button("MainMenuButton", board.transform, "btn_mainmenu");
-        Button("RestartButton", board.transform, "btn_restart");
-        Button("CancelButton", board.transform, "btn_cancel");
+        Touch("PopupGameExit.ClickMainMenu", Button("MainMenuButton", board.transform, "btn_mainmenu"));
+        Touch("PopupGameExit.ClickRestart", Button("RestartButton", board.transform, "btn_restart"));
+        Touch("PopupGameExit.ClickCancle", Button("CancelButton", board.transform, "btn_cancel"));
         Set(popup, "m_myObj", board);
         Set(popup, "m_ani", BoardAnim(popup.gameObject));
         return popup;
@@ -353,11 +355,11 @@ public static class ScenePlay
         GameObject board = Off(Obj("Board", popup.gameObject));
         Sprite("Back", board.transform, "popup_back");
         Label("Title", board.transform, "GAME OVER");
-        UIButton cont = Button("ContinueButton", board.transform, "btn_continue");
+        UIButton cont = Touch("PopupGameOver.ClickContinue", Button("ContinueButton", board.transform, "btn_continue"));
         Set(popup, "m_continuePay", Label("ContinuePay", cont.transform));
         Set(popup, "m_continueBtn", cont);
         Set(popup, "m_continueCollider", cont.GetComponent<BoxCollider>());
-        Button("MainMenuButton", board.transform, "btn_mainmenu");
+        Touch("PopupGameOver.ClickMainMenu", Button("MainMenuButton", board.transform, "btn_mainmenu"));
         Set(popup, "m_myObj", board);
         Set(popup, "m_ani", BoardAnim(popup.gameObject));
         Set(popup, "m_presentMgr", present);

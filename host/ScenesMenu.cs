@@ -224,7 +224,7 @@ public static class ScenesMenu
     {
         UI_Payment popup = Add<UI_Payment>("Payment", parent);
         Transform board = Popup(popup);
-        UIButton noAds = Button("no_ads", board, "purchase04");
+        UIButton noAds = Touch("UnityToAndroid.Purchase no_ads", Button("no_ads", board, "purchase04"));
         Set(popup, "m_noAdsBtn", noAds);
         Set(popup, "m_noAdsCollider", noAds.GetComponent<BoxCollider>());
         Set(popup, "m_noAdsIcon", Sprite("NoAdsIcon", noAds.transform, "noads_icon"));
@@ -232,7 +232,7 @@ public static class ScenesMenu
         // 상품 버튼 (UnityToAndroid.Purchase 의 sku)
         foreach (string sku in new string[] { "gold_10000", "gold_50000", "gold_100000", "gold_250000" })
         {
-            Button(sku, board, "purchase_" + sku);
+            Touch("UnityToAndroid.Purchase " + sku, Button(sku, board, "purchase_" + sku));
         }
         return popup;
     }
