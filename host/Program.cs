@@ -29,6 +29,7 @@
 //           send StarbucksEvent(Clone) Click       send MenuTuto(Clone) DestoryThis
 //           send BgmSlider ValueUpdate 0.5         send SfxSlider ValueUpdate 0.5    (saved when UserInfo closes)
 //           send CommentInput set_value hi there   send CommentInput OnUpdate        (typing, then done)
+//           send Language set_value Korean         (a pick in the user info's language list)
 //           send UnityAds ADClick                  send ButtonTest Click
 //           send UnityToAndroid Purchase gold_10000 | gold_50000 | gold_100000 | gold_250000 | no_ads
 //                                                  (the payment pop-up's products: while it is open; no_ads not once owned)

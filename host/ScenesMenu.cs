@@ -205,7 +205,7 @@ public static class ScenesMenu
         Set(sound, "m_sfxSlider", sfx);
 
         GameObject language = Obj("Language", board);
-        Add<UIPopupList>(language);
+        Add<UIPopupList>(language).textLabel = Label("LanguageLabel", language.transform);
         Add<LanguageSelection>(language);
         return popup;
     }

@@ -99,6 +99,8 @@ public class UIPopupList : MonoBehaviour
 
     public List<string> items = new List<string>();
     public List<EventDelegate> onChange = new List<EventDelegate>();
+    // 고른 값을 보이는 라벨
+    public UILabel textLabel;
     [SerializeField] private string m_selected;
 
     public string value
@@ -109,6 +111,10 @@ public class UIPopupList : MonoBehaviour
             if (m_selected != value)
             {
                 m_selected = value;
+                if (textLabel != null)
+                {
+                    textLabel.text = value;
+                }
                 UIPopupList old = current;
                 current = this;
                 EventDelegate.Execute(onChange);

@@ -1,4 +1,4 @@
-// Stand-in for Unity's engine (UnityEngine.dll): Resources, serving the host's prefabs and blank placeholders for files under Assets/Resources.
+// Stand-in for Unity's engine (UnityEngine.dll): Resources, serving the host's prefabs, text files and blank placeholders for files under Assets/Resources.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -12,7 +12,7 @@ namespace UnityEngine
 
         public static Object Load(string path) { return Load(path, typeof(Object)); }
 
-        // A prefab the host registered under the path, else a blank texture or clip for a file there, else null.
+        // A prefab the host registered under the path, else a text, a blank texture or clip for a file there, else null.
         public static Object Load(string path, Type systemTypeInstance)
         {
             Object o;
@@ -37,8 +37,19 @@ namespace UnityEngine
                 if (Path.GetFileNameWithoutExtension(f) != file) continue;
                 if (ext == ".png" || ext == ".jpg" || ext == ".tga" || ext == ".psd") return Texture2D.Placeholder(f, file);
                 if (ext == ".wav" || ext == ".mp3" || ext == ".ogg") return new AudioClip { name = file };
+                if (ext == ".txt" || ext == ".csv") return new TextAsset(File.ReadAllText(f)) { name = file };
             }
             return null;
         }
+    }
+
+    // A text file under Assets/Resources.
+    public class TextAsset : Object
+    {
+        readonly string m_text;
+
+        internal TextAsset(string text) { m_text = text; }
+
+        public string text { get { return m_text; } }
     }
 }
