@@ -1,6 +1,7 @@
 // Stand-in for the game's online server: answers DBManager's requests over HTTP on 127.0.0.1 and
-// serves the game table bundle. Each player's data is kept in memory for the run; the game's
-// settings (version, map, events, notice, gold boxes, ranked players) come from server.json.
+// serves the game table bundle. Each player's data is kept in a file (GAME_SERVER_DATA), read at start
+// and written after each change; the game's settings (version, map, events, notice, gold boxes, and the
+// ranked players that seed a new data file) come from server.json.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -46,6 +47,8 @@ public static class GameServer
     static Config m_config;
     static Dictionary<string, Player> m_players;
     static string m_tablePath;
+    static string m_dataPath;
+    static JsonSerializerOptions m_options;
     static DateTime m_noticeDay;
     static string m_noticeToday = "1";
 
@@ -61,17 +64,23 @@ public static class GameServer
     }
 
     /// <summary>
-    /// Settings: GAME_SERVER_SETTINGS names the file, else server.json beside the program.
+    /// Settings: GAME_SERVER_SETTINGS names the file, else server.json beside the program. Players:
+    /// GAME_SERVER_DATA names the file, else game-server-data.json in the temp folder.
     /// </summary>
     public static void Start(int port)
     {
         string dir = AppContext.BaseDirectory;
         string settings = Environment.GetEnvironmentVariable("GAME_SERVER_SETTINGS");
-        JsonSerializerOptions options = new JsonSerializerOptions { IncludeFields = true, ReadCommentHandling = JsonCommentHandling.Skip };
-        m_config = JsonSerializer.Deserialize<Config>(File.ReadAllText(string.IsNullOrEmpty(settings) ? Path.Combine(dir, "server.json") : settings), options);
+        m_options = new JsonSerializerOptions { IncludeFields = true, ReadCommentHandling = JsonCommentHandling.Skip };
+        m_config = JsonSerializer.Deserialize<Config>(File.ReadAllText(string.IsNullOrEmpty(settings) ? Path.Combine(dir, "server.json") : settings), m_options);
         m_tablePath = Path.Combine(dir, "game_table.pelmeria");
+        m_dataPath = Environment.GetEnvironmentVariable("GAME_SERVER_DATA");
+        if (string.IsNullOrEmpty(m_dataPath))
+        {
+            m_dataPath = Path.Combine(Path.GetTempPath(), "game-server-data.json");
+        }
         m_players = new Dictionary<string, Player>();
-        foreach (Player p in m_config.players)
+        foreach (Player p in File.Exists(m_dataPath) ? JsonSerializer.Deserialize<List<Player>>(File.ReadAllText(m_dataPath), m_options) : m_config.players)
         {
             m_players[p.id] = p;
         }
@@ -139,6 +148,10 @@ public static class GameServer
                 lock (m_lock)
                 {
                     reply = Request(path.Substring(4), args);
+                    if (path.StartsWith("/db/Insert") || path.StartsWith("/db/Update") || path.StartsWith("/db/update"))
+                    {
+                        File.WriteAllText(m_dataPath, JsonSerializer.Serialize(m_players.Values, m_options));
+                    }
                 }
             }
             catch (KeyNotFoundException e)
