@@ -1,15 +1,12 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Globalization;
-using System.IO;
 using System.Linq;
-using System.Net.Sockets;
 using System.Reflection;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.Host;
 using Xunit;
+using static InGame;
 
 // Starting a run and the climb through the host (jobs 19, 20, 21, 31): each from the start, as a player types it.
 public class BlockTests
@@ -25,32 +22,6 @@ public class BlockTests
             + (each == null ? "" : "\n" + each) + (i % 10 == 0 ? "\n" + every : "")));
     }
 
-    static string Db(string query) => MenuTests.Db(Play.Port, query);
-
-    // On a server of its own (rivals at 10, 30, 60, 90, 150 steps): the ranks don't depend on other tests' scores.
-    static string RunOnOwnServer(string script)
-    {
-        int port = Play.FreePort();
-        string dll = Path.Combine(AppContext.BaseDirectory, "GameServer.dll");
-        using (Process server = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" " + port) { RedirectStandardOutput = true }))
-        {
-            try
-            {
-                server.BeginOutputReadLine();
-                for (int i = 0; i < 100; i++)
-                {
-                    try { new TcpClient("127.0.0.1", port).Dispose(); break; }
-                    catch (SocketException) { Thread.Sleep(100); }
-                }
-                return Play.Run(script, "GAME_SERVER_PORT=" + port);
-            }
-            finally
-            {
-                server.Kill();
-            }
-        }
-    }
-
     // Job 19: the shop's prices; a pick shows its line or is refused (gold, recovery on a life-0 character,
     // the 100-step boost on a character with that skill); a second touch releases it (its gold free again);
     // GoGo pays on the server.
@@ -62,7 +33,7 @@ public class BlockTests
         foreach (string q in new[] { "InsertPlayer?name=Shopper", "updateMoney?gold=1500", "UpdateBuyCharacter?character=1&gold=0",
             "UpdateBuyCharacter?character=2&gold=0", "updateCharacterChange?character=2" })
         {
-            Db(q + "&id=" + id);
+            Play.Db(q + "&id=" + id);
         }
         string output = Play.Run(Play.Script("wait 11", "send MenuMgr StartReady", "wait 1", "show StartReady",
             "send ItemView(Clone)[1] Click", "show Comment", "send ItemView(Clone)[5] Click", "show Comment",
@@ -78,7 +49,7 @@ public class BlockTests
             "구매하신 아이템은 현재 게임에서만 적용됩니다", "획득 골드가 2배가 됩니다", "캐릭터의 스킬이 존재합니다", "획득 골드가 2배가 됩니다" },
             shows.Skip(1).Select(s => s.Replace("Comment: ", "").TrimEnd('\n')));
         Assert.Contains("[scene] 20_Load", output);
-        Assert.Equal(id + ",900,1,0", Db("SelectPlayer?id=" + id));
+        Assert.Equal(id + ",900,1,0", Play.Db("SelectPlayer?id=" + id));
     }
 
     // Job 20: the first play shows the comic, then the tutorial, and 20_Play loads when that closes; it is
@@ -94,42 +65,37 @@ public class BlockTests
         int tuto = output.IndexOf("> send PlayTuto(Clone) DestoryThis");
         Assert.True(output.IndexOf("[scene] 20_Load") < tuto && tuto < output.IndexOf("[scene] 20_Play"));
         Assert.DoesNotContain("[host] no active object PlayTuto(Clone)", output);
-        Assert.Equal(1, output.Split("[host] no active object Toon(Clone)").Length - 1);
+        Assert.Equal(1, Play.Count(output, "[host] no active object Toon(Clone)"));
         Assert.Equal(new[] { "Debug: PLAY : NOMAL\n", "Debug: PLAY : NOMAL\n" }, Play.Shows(output));
-        Assert.Equal("1", Db("SelectFirstPlay?id=" + id));
+        Assert.Equal("1", Play.Db("SelectFirstPlay?id=" + id));
 
         output = Play.Run(Play.Script(Ready, again), "GAME_USER_ID=" + id);
         Assert.Contains("[host] no active object Toon(Clone)", output);
         Assert.Equal("Debug: PLAY : NOMAL\n", Play.Shows(output)[0]);
     }
 
-    // Job 21: taps climb the blocks; ten steps show the level banner; a hit costs a life (invincible a while),
-    // and with no life left ends the run.
+    // Job 21: taps climb the blocks step by step; ten steps show the level banner.
     [Fact]
-    public void TapsClimbStepByStepUntilHitsEndTheRun()
+    public void TapsClimbStepByStepToTheNextLevel()
     {
-        string output = Play.Run(Play.Script(Ready, Load,
-            Taps(360, 0.3f, "show LevelUpView", "show TestDebug"), "show Popups"));
-        List<string> shows = Play.Shows(output).Where(s => s.Length > 0).ToList();
-        Assert.Contains("Level: 2\n", shows);
-        Assert.Contains("Debug: PLAY : IMMOTAL\n", shows);
-        Assert.Equal("Debug: OVER : NOMAL\n", shows[shows.Count - 2]);
-        Assert.StartsWith("Title: GAME OVER\n", shows.Last());
+        Assert.Contains("Level: 2\n", Play.Shows(Play.Run(Play.Script(Ready, Load, Taps(70, 0.3f, "show LevelUpView", null)))));
     }
 
-    // Job 31: the next rank and the steps to it; a rival's marker where it stopped, once near; the start item's
-    // boost to step 100 passes several ranks at once.
+    // Job 31: the next rank and the steps to it; a rival's marker where it stopped, once near; two ranks on one
+    // step pass together; the start item's boost to step 100 passes several ranks at once.
     [Fact]
     public void RankMarkersAndDistanceToTheNextRankFollowTheClimb()
     {
-        string output = RunOnOwnServer(Play.Script(Ready, "send ItemView(Clone)[5] Click", Load,
+        // On a server of its own (rivals at 10, 10, 60, 90, 150 steps): the ranks don't depend on other tests' scores.
+        string output = Play.RunWithServer(json => json.Replace("\"score\": 30", "\"score\": 10"), Play.Script(Ready, "send ItemView(Clone)[5] Click", Load,
             "show RankDistance", "show RankMarkers", Taps(80, 0.3f, null, "show RankDistance\nshow RankMarkers"),
             "send StartItems/ItemButton(Clone) Click", "wait 30", "show RankDistance"));
         List<string> shows = Play.Shows(output);
         Assert.Equal("Rank: 5\nDistance: 10\n", shows[0]);
         Assert.Equal("", shows[1]);
-        Assert.Contains("Name: Rival5\n", shows);
-        Assert.Contains(shows, s => s.StartsWith("Rank: 4\nDistance: "));
+        Assert.Contains("Name: Rival4\nName: Rival5\n", shows);
+        Assert.Contains(shows, s => s.StartsWith("Rank: 3\nDistance: "));
+        Assert.DoesNotContain(shows, s => s.Contains("Distance: -"));
         Assert.Equal("Rank: 1\nDistance: 50\n", shows.Last());
     }
 }
@@ -142,11 +108,7 @@ public class BlockInGameTests : IDisposable
     // Each test leaves the game at the menu.
     public void Dispose() => InGame.ToMenu();
 
-    static void Wait(float seconds) => InGame.Do("wait " + seconds.ToString(CultureInfo.InvariantCulture));
-
     static PlayerManager Player => PlayerManager.Instance;
-
-    static void Touch(Component collider) => Player.gameObject.SendMessage("OnTriggerEnter2D", collider.GetComponent<Collider2D>());
 
     // A solid body meets the player.
     static void Collide(Collider2D collider)
@@ -177,20 +139,6 @@ public class BlockInGameTests : IDisposable
         }
         return Under<EnemyEle>("EnemyManager").OrderBy(e => e.transform.position.y).First();
     }
-
-    // The player crosses the lowest pass line left, count times.
-    static void Pass(int count)
-    {
-        for (int n = 0; n < count; n++)
-        {
-            Touch(Under<Collider2D>("ObstacleManager").Where(c => c.gameObject.layer == LayerMask.NameToLayer("Pass")).OrderBy(c => c.transform.position.y).First());
-            Wait(0.1f);
-        }
-    }
-
-    static string Line() => GameObject.Find("Comment") == null ? "" : GameObject.Find("Comment").GetComponentInChildren<UILabel>().text;
-
-    static List<string> Comments(COMMENT_STATE state) => TableData.m_chrComment[UserInfo.characterID][state];
 
     static float[] Physics()
     {
@@ -504,5 +452,27 @@ public class BlockInGameTests : IDisposable
         Assert.Empty(Under<ItemButton>("StartItems"));
         Assert.Single(Under<ItemButton>("UseItems"));
         Assert.Equal(1, PlayInfo.MoneyMultiply);
+    }
+
+    // Jobs 27 and 29: a refused item and a skill with a use left stay on the use bar, so a restart's new bar
+    // replaces them (Rocky: the shield skill, two uses).
+    [Fact]
+    public void RestartReplacesTheRefusedItemAndTheSkillWithUsesLeft()
+    {
+        InGame.ToPlay(3);
+        UserInfo.characterID = 2;
+        try
+        {
+            InGame.Do("back", "send PopupGameExit ClickRestart", "wait 1");
+            InGame.Do("send UseItems/ItemButton(Clone) Click", "wait 0.1", "send UseItems/ItemButton(Clone)[1] Click", "wait 0.1");
+            Assert.True(Player.IsShield);
+            Assert.Equal(2, Under<ItemButton>("UseItems").Count);
+            InGame.Do("back", "send PopupGameExit ClickRestart", "wait 1");
+            Assert.Equal(2, Under<ItemButton>("UseItems").Count);
+        }
+        finally
+        {
+            UserInfo.characterID = 0;
+        }
     }
 }

@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
+using System.Net.Http;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Text;
 using System.Threading;
@@ -50,8 +53,15 @@ public static class Play
     static int StartServer()
     {
         int port = FreePort();
+        Environment.SetEnvironmentVariable("GAME_SERVER_DATA", NewDataFile());
         GameServer.Start(port);
         return port;
+    }
+
+    // A fresh file for the server stand-in's players.
+    static string NewDataFile()
+    {
+        return Path.Combine(Path.GetTempPath(), "game-test-server-" + Guid.NewGuid().ToString("N") + ".json");
     }
 
     // The project's root: where this file's folder is.
@@ -63,6 +73,21 @@ public static class Play
     static string Folder([CallerFilePath] string file = "")
     {
         return Path.GetDirectoryName(file);
+    }
+
+    // A request to the server stand-in as DBManager sends it: what the server keeps, or a player set up
+    // as earlier play would have left it.
+    public static string Db(string query)
+    {
+        using (HttpClient http = new HttpClient())
+        {
+            return http.GetStringAsync("http://127.0.0.1:" + Port + "/db/" + query).Result;
+        }
+    }
+
+    public static int Count(string output, string text)
+    {
+        return output.Split(text).Length - 1;
     }
 
     public static string Script(params string[] lines)
@@ -108,6 +133,56 @@ public static class Play
             string output = host.StandardOutput.ReadToEnd();
             host.WaitForExit();
             return output;
+        }
+    }
+
+    // The game against a server of its own whose settings are server.json with `edit` applied: the
+    // shared server's settings are read once, so this one runs as start.sh runs it, in its own process.
+    public static string RunWithServer(Func<string, string> edit, string script)
+    {
+        string settings = Path.GetTempFileName();
+        File.WriteAllText(settings, edit(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "server.json"))));
+        int port = FreePort();
+        ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "GameServer.dll") + "\" " + port);
+        info.Environment["GAME_SERVER_SETTINGS"] = settings;
+        string data = NewDataFile();
+        info.Environment["GAME_SERVER_DATA"] = data;
+        info.RedirectStandardOutput = true;
+        info.UseShellExecute = false;
+        using (Process server = Process.Start(info))
+        {
+            try
+            {
+                server.BeginOutputReadLine();
+                for (int i = 0; !Listening(port); i++)
+                {
+                    Assert.True(i < 100, "the server did not start");
+                    Thread.Sleep(100);
+                }
+                return Run(script, "GAME_SERVER_PORT=" + port);
+            }
+            finally
+            {
+                server.Kill();
+                server.WaitForExit();
+                File.Delete(settings);
+                File.Delete(data);
+            }
+        }
+    }
+
+    static bool Listening(int port)
+    {
+        try
+        {
+            using (TcpClient client = new TcpClient("127.0.0.1", port))
+            {
+                return true;
+            }
+        }
+        catch (SocketException)
+        {
+            return false;
         }
     }
 }
@@ -182,5 +257,46 @@ public static class InGame
         }
         Assert.Equal(GAME_STATE.PLAY, GameManager.Instance.GameState);
         Assert.Equal(0, UserInfo.characterID);
+    }
+
+    public static void Wait(float seconds)
+    {
+        Do("wait " + seconds.ToString(CultureInfo.InvariantCulture));
+    }
+
+    // The player's trigger meets the collider (the component's own collider, when it is not one).
+    public static void Touch(Component collider)
+    {
+        PlayerManager.Instance.gameObject.SendMessage("OnTriggerEnter2D", collider as Collider2D ?? collider.GetComponent<Collider2D>());
+    }
+
+    // The player crosses the lowest pass line left, count times.
+    public static void Pass(int count)
+    {
+        int layer = LayerMask.NameToLayer("Pass");
+        for (int n = 0; n < count; n++)
+        {
+            Touch(GameObject.Find("ObstacleManager").GetComponentsInChildren<Collider2D>()
+                .Where(c => c.gameObject.layer == layer).OrderBy(c => c.transform.position.y).First());
+            Wait(0.1f);
+        }
+    }
+
+    // The character's line on screen, if any.
+    public static string Line()
+    {
+        GameObject comment = GameObject.Find("Comment");
+        return comment == null ? "" : comment.GetComponentInChildren<UILabel>().text;
+    }
+
+    public static List<string> Comments(COMMENT_STATE state)
+    {
+        return TableData.m_chrComment[UserInfo.characterID][state];
+    }
+
+    // A private field of the game's.
+    public static object Field(object target, string name)
+    {
+        return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
     }
 }

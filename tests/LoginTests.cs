@@ -1,11 +1,7 @@
 using System;
-using System.Diagnostics;
-using System.IO;
-using System.Net.Sockets;
-using System.Threading;
 using Xunit;
 
-// Start and sign-in (jobs 1-5) and the push reward (job 15), played through the host from the start.
+// Start and sign-in (jobs 1-5), played through the host from the start.
 public class LoginTests
 {
     const string NeedLogin = "StateLabel: 로그인이 필요 합니다.";
@@ -22,63 +18,6 @@ public class LoginTests
         int at = output.IndexOf(marker, StringComparison.Ordinal);
         Assert.True(at >= 0, "no " + marker + " in:\n" + output);
         return output.Substring(at);
-    }
-
-    static int Count(string output, string text)
-    {
-        int n = 0;
-        for (int at = output.IndexOf(text, StringComparison.Ordinal); at >= 0; at = output.IndexOf(text, at + 1, StringComparison.Ordinal))
-        {
-            n++;
-        }
-        return n;
-    }
-
-    // The game against a server of its own whose settings are server.json with `edit` applied: the
-    // shared server's settings are read once, so this one runs as start.sh runs it, in its own process.
-    static string RunWithServer(Func<string, string> edit, string script)
-    {
-        string settings = Path.GetTempFileName();
-        File.WriteAllText(settings, edit(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "server.json"))));
-        int port = Play.FreePort();
-        ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "GameServer.dll") + "\" " + port);
-        info.Environment["GAME_SERVER_SETTINGS"] = settings;
-        info.RedirectStandardOutput = true;
-        info.UseShellExecute = false;
-        using (Process server = Process.Start(info))
-        {
-            try
-            {
-                server.BeginOutputReadLine();
-                for (int i = 0; !Listening(port); i++)
-                {
-                    Assert.True(i < 100, "the server did not start");
-                    Thread.Sleep(100);
-                }
-                return Play.Run(script, "GAME_SERVER_PORT=" + port);
-            }
-            finally
-            {
-                server.Kill();
-                server.WaitForExit();
-                File.Delete(settings);
-            }
-        }
-    }
-
-    static bool Listening(int port)
-    {
-        try
-        {
-            using (TcpClient client = new TcpClient("127.0.0.1", port))
-            {
-                return true;
-            }
-        }
-        catch (SocketException)
-        {
-            return false;
-        }
     }
 
     // Job 1: the logo stays its view time, fades, loads 05_Login, fades out and goes away.
@@ -111,7 +50,7 @@ public class LoginTests
     [Fact]
     public void NewerVersionOffersTheStoreAndCancelSignsIn()
     {
-        string output = RunWithServer(json => json.Replace("\"version\": \"1\"", "\"version\": \"2\""),
+        string output = Play.RunWithServer(json => json.Replace("\"version\": \"1\"", "\"version\": \"2\""),
             "wait 3\nshow VersionConfirm\nsend VersionConfirm Ok\nwait 1\nsend VersionConfirm Disable\nwait 4\n");
         string asked = Before(output, "> send VersionConfirm Disable");
         Assert.Contains("[show] Msg: 새로운 버전이 있습니다.", asked);
@@ -156,7 +95,7 @@ public class LoginTests
         string retry = After(output, "> send LogInManager StartLogin");
         Assert.Contains("[social] sign-in refused", retry);
         Assert.Contains("[show] StateLabel: 서비스 접속에 실패했습니다.", retry);
-        Assert.Equal(2, Count(output, "[social] sign-in refused"));
+        Assert.Equal(2, Play.Count(output, "[social] sign-in refused"));
         Assert.DoesNotContain("[scene] 10_Menu", output);
     }
 
@@ -174,18 +113,5 @@ public class LoginTests
         Assert.Contains("[scene] 10_Menu", on);
         Assert.Contains("[host] no active object ConnectError(Clone)", on);
         Assert.Contains("[show] GoldLabel: 5000", on);
-    }
-
-    // Job 15: a returning player launched from a push gets 500 gold on the server and the push
-    // present pop-up (the phone's "isPush" to UnityToAndroid).
-    [Fact]
-    public void PushLaunchGivesThePushPresent()
-    {
-        string id = "GAME_USER_ID=push" + Environment.ProcessId;
-        Play.Run("wait 6\n", id);
-        string output = Play.Run("wait 6\nshow Top\nshow Popups\n", id, "GAME_PUSH=1");
-        Assert.Contains("[show] GoldLabel: 5500", output);
-        Assert.Contains("[show] Title: 푸쉬 알람 포상금", output);
-        Assert.Contains("[show] Gold500: 500 Gold", output);
     }
 }

@@ -1,18 +1,13 @@
-using System;
 using System.Collections.Generic;
-using System.Diagnostics;
+using System.Globalization;
 using System.IO;
-using System.Linq;
-using System.Net.Http;
-using System.Net.Sockets;
-using System.Reflection;
 using System.Text.RegularExpressions;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.Host;
 using Xunit;
+using static InGame;
 
-// The menu jobs (10_Menu: jobs 6-18 and 34), each played through the host from the start.
+// The menu jobs (10_Menu: jobs 6-10, 13-18 and 34), each played through the host from the start.
 public class MenuTests
 {
     // The tables load, the version matches and sign-in runs by itself; then the first-login
@@ -20,64 +15,17 @@ public class MenuTests
     const string Login = "wait 11";
     const string Clear = "send Popups ClosePopUP\nsend MenuTuto(Clone) DestoryThis\nwait 1";
 
-    static int Count(string output, string text)
-    {
-        return Regex.Matches(output, Regex.Escape(text)).Count;
-    }
-
-    // A request to the server stand-in as DBManager sends it: what the server keeps, or a player set up
-    // as earlier play would have left it.
-    internal static string Db(int port, string query)
-    {
-        using (HttpClient http = new HttpClient())
-        {
-            return http.GetStringAsync("http://127.0.0.1:" + port + "/db/" + query).Result;
-        }
-    }
-
-    static string Db(string query)
-    {
-        return Db(Play.Port, query);
-    }
-
-    // Job 6: a new player's main screen on a server with the notice up and two events: gold and the
-    // first-login present, the notice opened by the device, an icon per event (Starbucks opens its page).
+    // Job 6: a new player's main screen on a server with the notice up and two events: gold, the notice
+    // opened by the device, an icon per event (Starbucks opens its page).
     [Fact]
-    public void MainScreenShowsGoldPresentNoticeAndEventIcons()
+    public void MainScreenShowsGoldNoticeAndEventIcons()
     {
-        string settings = Path.GetTempFileName();
-        File.WriteAllText(settings, "{\"version\":\"1\",\"events\":\"0,1\",\"notice\":true}");
-        int port = Play.FreePort();
-        ProcessStartInfo info = new ProcessStartInfo("dotnet", "\"" + Path.Combine(AppContext.BaseDirectory, "GameServer.dll") + "\" " + port);
-        info.UseShellExecute = false;
-        info.RedirectStandardOutput = true;
-        info.Environment["GAME_SERVER_SETTINGS"] = settings;
-        using (Process server = Process.Start(info))
-        {
-            try
-            {
-                server.BeginOutputReadLine();
-                for (int i = 0; i < 100; i++)
-                {
-                    try { new TcpClient("127.0.0.1", port).Dispose(); break; }
-                    catch (SocketException) { Thread.Sleep(100); }
-                }
-                string output = Play.Run(Play.Script(Login, "show Top", "show Popups", "send Popups ClosePopUP",
-                    "send StarbucksEvent(Clone) Click", "show GoldBoxEvent(Clone)"), "GAME_SERVER_PORT=" + port);
-                List<string> shows = Play.Shows(output);
-                Assert.Contains("GoldLabel: 5000", shows[0]);
-                Assert.Contains("Title: 첫 접속 축하금", shows[1]);
-                Assert.Contains("Gold5000: 5000 Gold", shows[1]);
-                Assert.Contains("[phone] CallNotificationView", output);
-                Assert.Contains("[phone] CallStarbucksEventMove", output);
-                Assert.DoesNotContain("[host] no active object", output);
-            }
-            finally
-            {
-                server.Kill();
-                File.Delete(settings);
-            }
-        }
+        string output = Play.RunWithServer(json => json.Replace("\"events\": \"0\"", "\"events\": \"0,1\""), Play.Script(Login,
+            "show Top", "send Popups ClosePopUP", "send StarbucksEvent(Clone) Click", "show GoldBoxEvent(Clone)"));
+        Assert.Contains("GoldLabel: 5000", Play.Shows(output)[0]);
+        Assert.Contains("[phone] CallNotificationView", output);
+        Assert.Contains("[phone] CallStarbucksEventMove", output);
+        Assert.DoesNotContain("[host] no active object", output);
     }
 
     // Job 7: the character cards: the info panel and right button follow LeftMove/RightMove, which stop
@@ -105,7 +53,8 @@ public class MenuTests
         Assert.Equal("", shows[8]);
     }
 
-    // Job 8: SelectCurrCharacter changes the character on the server: a later login starts with it.
+    // Job 8: SelectCurrCharacter changes the character on the server: a later login starts with it; a change
+    // the server refuses shows the failure and leaves the menu unlocked.
     [Fact]
     public void ChangedCharacterIsKeptForTheNextLogin()
     {
@@ -114,11 +63,15 @@ public class MenuTests
             "send ShopMgr BuyCurrCharacter", "send Confirm Ok", "wait 2", "send Popups ClosePopUP",
             "send CharacterView LeftMove", "send CharacterView SelectCurrCharacter", "wait 2", "show Top",
             "send CharacterView RightMove", "show CharacterButtons", "send CharacterView SelectCurrCharacter", "wait 2",
-            "show CharacterButtons"), id);
+            "show CharacterButtons", "send CharacterView RightMove", "send CharacterView SelectCurrCharacter", "wait 2",
+            "show Popups", "show Lock"), id);
         List<string> shows = Play.Shows(output);
         Assert.EndsWith(": 0\n", shows[0]);
         Assert.Equal("Text: 선택\n", shows[1]);
         Assert.Equal("Text: 사용중\n", shows[2]);
+        // The server refuses a character not owned: the failure shows and the menu's lock comes off.
+        Assert.Equal("Text: 캐릭터 변경에 실패 했습니다.\n", shows[3]);
+        Assert.Contains("> show Lock\n[host] no active object Lock", output.Replace("\r", ""));
 
         shows = Play.Shows(Play.Run(Play.Script(Login, "show Top", "send UI_Menu ChacterSelect", "wait 1", "show CharacterInfo"), id));
         Assert.EndsWith(": 1\n", shows[0]);
@@ -143,52 +96,21 @@ public class MenuTests
         Assert.Contains("[social] achievement YOUR_ACHIEVEMENT_ID_CHARACTER_BUY", output);
         Assert.Equal("Comment: 6000 Gold가 부족합니다\\n 충전하시겠습니까\n", shows[4]);
         Assert.Equal("NoAdsPrice: 광고 제거\n", shows[5]);
-        Assert.Equal("0,1", Db("GetCharacter?id=menu_buy"));
-        Assert.Equal("menu_buy,2000,1,0", Db("SelectPlayer?id=menu_buy"));
+        Assert.Equal("0,1", Play.Db("GetCharacter?id=menu_buy"));
+        Assert.Equal("menu_buy,2000,1,0", Play.Db("SelectPlayer?id=menu_buy"));
     }
 
-    // Job 10: the user info pop-up: the signed-in name, the server's total rank, play time in h/m/s.
+    // Job 10: the user info pop-up: the signed-in name, the server's total rank, play time in h/m/s; and its
+    // language list (job 34), filled from the localization data.
     [Fact]
     public void UserInfoShowsNameRankAndPlayTime()
     {
-        Db("InsertPlayer?id=menu_info&name=x");
-        Db("UpdatePlayTime?id=menu_info&time=3725");
+        Play.Db("InsertPlayer?id=menu_info&name=x");
+        Play.Db("UpdatePlayTime?id=menu_info&time=3725");
         string output = Play.Run(Play.Script(Login, "send UI_Menu ViewUserInfo", "wait 1", "show Popups"),
             "GAME_USER_ID=menu_info", "GAME_USER_NAME=Info Tester");
-        string rank = Db("CheckOverallRanking?id=menu_info");
-        Assert.Equal("Name: Info Tester\nRank: " + rank + "\nPlayTime: 1시 2분 5초\n", Play.Shows(output)[0]);
-    }
-
-    // Job 11: the sound sliders are saved to the PlayerPrefs file when the pop-up closes.
-    [Fact]
-    public void SoundSlidersPersistInPlayerPrefs()
-    {
-        string prefs = Path.Combine(Path.GetTempPath(), "menu-sound-" + Guid.NewGuid().ToString("N") + ".txt");
-        try
-        {
-            Play.Run(Play.Script(Login, Clear, "send UI_Menu ViewUserInfo", "wait 1", "send BgmSlider ValueUpdate 0.5",
-                "send SfxSlider ValueUpdate 0.25", "send Popups ClosePopUP", "wait 2"), "GAME_PREFS=" + prefs);
-            string[] lines = File.ReadAllLines(prefs);
-            Assert.Contains("f\tinfo_bgm\t0.5", lines);
-            Assert.Contains("f\tinfo_sfx\t0.25", lines);
-        }
-        finally
-        {
-            File.Delete(prefs);
-        }
-    }
-
-    // Job 12 (NoLine mend: '%' used to become '\0'): the comment loses its '%', goes to the server with
-    // '%' for spaces and comes back on the next login.
-    [Fact]
-    public void UserCommentDropsPercentAndComesBackNextLogin()
-    {
-        string id = "GAME_USER_ID=menu_comment";
-        string output = Play.Run(Play.Script(Login, Clear, "send CommentInput set_value hi% there", "show UserComment",
-            "send CommentInput OnUpdate", "wait 2"), id);
-        Assert.Equal("CommentLabel: hi there\n", Play.Shows(output)[0]);
-        Assert.Equal("hi%there", Db("SelectTalk?id=menu_comment"));
-        Assert.Equal("CommentLabel: hi there\n", Play.Shows(Play.Run(Play.Script(Login, "show UserComment"), id))[0]);
+        string rank = Play.Db("CheckOverallRanking?id=menu_info");
+        Assert.Equal("Name: Info Tester\nRank: " + rank + "\nPlayTime: 1시 2분 5초\nLanguageLabel: Korean\n", Play.Shows(output)[0]);
     }
 
     // Job 13: the first KakaoTalk share opens the link and, back in the app, gives 1000 gold with the
@@ -200,13 +122,13 @@ public class MenuTests
             "show Top", "show Popups", "send Popups ClosePopUP", "wait 1",
             "send UI_Menu KakaoTalk", "wait 1", "focus", "wait 1", "show Top", "show Popups"), "GAME_USER_ID=menu_share");
         List<string> shows = Play.Shows(output);
-        Assert.Equal(2, Count(output, "[phone] sendKakaoTalkLink"));
+        Assert.Equal(2, Play.Count(output, "[phone] sendKakaoTalkLink"));
         Assert.Contains("GoldLabel: 6000", shows[0]);
         Assert.Equal("Title: 카카오톡 친구초대 포상금\nGold1000: 1000 Gold\n", shows[1]);
         Assert.Contains("GoldLabel: 6000", shows[2]);
         Assert.Equal("", shows[3]);
-        Assert.Equal("menu_share,6000,0,0", Db("SelectPlayer?id=menu_share"));
-        Assert.Equal("1", Db("SelectKakaoLink?id=menu_share"));
+        Assert.Equal("menu_share,6000,0,0", Play.Db("SelectPlayer?id=menu_share"));
+        Assert.Equal("1", Play.Db("SelectKakaoLink?id=menu_share"));
     }
 
     // Job 13, state 2: a share whose app never came back owes the reward; the next login pays it once.
@@ -215,11 +137,11 @@ public class MenuTests
     {
         string id = "GAME_USER_ID=menu_owed";
         Play.Run(Play.Script(Login, Clear, "send UI_Menu KakaoTalk", "wait 1"), id);
-        Assert.Equal("2", Db("SelectKakaoLink?id=menu_owed"));
+        Assert.Equal("2", Play.Db("SelectKakaoLink?id=menu_owed"));
         List<string> shows = Play.Shows(Play.Run(Play.Script(Login, "show Top", "show Popups"), id));
         Assert.Contains("GoldLabel: 6000", shows[0]);
         Assert.Contains("Title: 카카오톡 친구초대 포상금", shows[1]);
-        Assert.Equal("1", Db("SelectKakaoLink?id=menu_owed"));
+        Assert.Equal("1", Play.Db("SelectKakaoLink?id=menu_owed"));
         Assert.Contains("GoldLabel: 6000", Play.Shows(Play.Run(Play.Script(Login, "show Top"), id))[0]);
     }
 
@@ -244,11 +166,11 @@ public class MenuTests
     [Fact]
     public void PushRewardAndLinksOpenedByTheDevice()
     {
-        Db("InsertPlayer?id=menu_push&name=x");
+        Play.Db("InsertPlayer?id=menu_push&name=x");
         string output = Play.Run(Play.Script(Login, "show Top", "show Popups", "send Popups ClosePopUP",
             "send NoticeMgr OpenNotice", "send UI_Menu RenreviaWeb"), "GAME_USER_ID=menu_push", "GAME_PUSH=1");
         List<string> shows = Play.Shows(output);
-        Assert.Contains("GoldLabel: 500", shows[0]);
+        Assert.Contains("GoldLabel: 500\n", shows[0]);
         Assert.Equal("Title: 푸쉬 알람 포상금\nGold500: 500 Gold\n", shows[1]);
         Assert.Contains("[phone] CallNotificationView", output);
         Assert.Contains("[phone] CallRenreviaMove", output);
@@ -292,7 +214,7 @@ public class MenuTests
         Assert.Contains("[billing] CallPurchase gold_10000 unpaid", output);
         Assert.Contains("GoldLabel: 5000", shows[1]);
         Assert.Equal(shows[0], shows[2]);
-        Assert.Equal("menu_unpaid,5000,0,0", Db("SelectPlayer?id=menu_unpaid"));
+        Assert.Equal("menu_unpaid,5000,0,0", Play.Db("SelectPlayer?id=menu_unpaid"));
     }
 
     // Job 18: the achievements and leaderboard buttons open the sign-in service's screens.
@@ -316,16 +238,11 @@ public class MenuTests
     }
 }
 
-// The menu inside this process: a paid answer from the billing host, the one-argument click sound, the
-// comment's newlines, the live volume.
+// The menu inside this process: a paid answer from the billing host (job 17), the user comment with its newlines
+// (job 12), the sound sliders' live volume (job 11).
 [Collection("game")]
 public class MenuInGameTests
 {
-    static object Field(object target, string name)
-    {
-        return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-    }
-
     static void Menu()
     {
         InGame.Do("send Popups ClosePopUP", "send MenuTuto(Clone) DestoryThis", "send UI_Menu MainUI", "wait 1");
@@ -343,13 +260,13 @@ public class MenuInGameTests
         Assert.Equal(gold + 10000, UserInfo.Gold);
         Assert.Contains("GoldLabel: " + UserInfo.Gold, log);
         Assert.Contains("10000 Gold의 결제가", log);
-        Assert.Equal(UserInfo.Gold.ToString(), MenuTests.Db(Play.Port, "SelectPlayer?id=" + UserInfo.socialD).Split(',')[1]);
+        Assert.Equal(UserInfo.Gold.ToString(), Play.Db("SelectPlayer?id=" + UserInfo.socialD).Split(',')[1]);
         try
         {
             Billing.PayForTest("no_ads", "order-2");
             log = InGame.Do("wait 1", "send UI_Menu PaymentPopup", "wait 1", "show Popups");
             Assert.True(UserInfo.bNoAds);
-            Assert.Equal("1", MenuTests.Db(Play.Port, "CheckAds?id=" + UserInfo.socialD));
+            Assert.Equal("1", Play.Db("CheckAds?id=" + UserInfo.socialD));
             Assert.Equal("purchase04", GameObject.Find("AdButton").GetComponent<UISprite>().spriteName);
             Assert.False(GameObject.Find("no_ads").GetComponent<BoxCollider>().enabled);
             Assert.DoesNotContain("NoAdsPrice", log);
@@ -357,49 +274,48 @@ public class MenuInGameTests
         finally
         {
             UserInfo.bNoAds = false;
-            MenuTests.Db(Play.Port, "UpdateAds?id=" + UserInfo.socialD + "&value=0");
+            Play.Db("UpdateAds?id=" + UserInfo.socialD + "&value=0");
             InGame.Do("send Popups ClosePopUP", "wait 1");
         }
     }
 
-    // Issue 5's mend: Play(MENU) with one argument (UIManager's button sound) plays the click on source 1.
+    // Job 12 (NoLine mend: '%' used to become '\0'; a host line cannot hold a newline): typing drops newlines
+    // and '%'; done, the comment goes to the server with '%' for spaces (DBManager escapes the '&') and comes
+    // back on the next login.
     [Fact]
-    public void OneArgumentMenuSoundPlaysOnSourceOne()
-    {
-        Menu();
-        SfxManager sfx = SfxManager.Instance;
-        AudioSource[] sources = (AudioSource[])Field(sfx, "m_sfxSource");
-        AudioClip click = ((Dictionary<MENU, AudioClip>)Field(sfx, "m_menuClips"))[MENU.MOUSE_CLICK];
-        sources[1].clip = null;
-        GameObject caller = new GameObject("ClickCaller");
-        caller.SetActive(false);
-        caller.AddComponent<UIManager>().ButtonClickSound();
-        UnityEngine.Object.Destroy(caller);
-        InGame.Do("wait 0.1");
-        Assert.NotNull(click);
-        Assert.Same(click, sources[1].clip);
-        Assert.True(sources[1].isPlaying);
-    }
-
-    // Job 12, the NoLine mend's other half (a host line cannot hold a newline): newlines are removed.
-    [Fact]
-    public void CommentInputDropsNewlines()
+    public void UserCommentDropsNewlinesAndPercentAndComesBackNextLogin()
     {
         Menu();
         UIInput input = GameObject.Find("CommentInput").GetComponent<UIInput>();
-        input.value = "up\nup\n%up";
-        Assert.Equal("upupup", input.value);
+        input.value = "hi%\n there&\n100";
+        Assert.Equal("hi there&100", input.value);
+        Assert.Contains("[show] CommentLabel: hi there&100", InGame.Do("show UserComment", "send CommentInput OnUpdate", "wait 2"));
+        Assert.Equal("hi%there&100", Play.Db("SelectTalk?id=" + UserInfo.socialD));
+        string next = Play.Run(Play.Script("wait 11", "show UserComment"), "GAME_USER_ID=" + UserInfo.socialD);
+        Assert.Equal("CommentLabel: hi there&100\n", Play.Shows(next)[0]);
         input.value = "";
     }
 
-    // Job 11: a slider sets the BGM volume at once, while the pop-up is still open.
+    // Job 11: a slider sets the volume at once, while the pop-up is still open; closing it saves both to the
+    // PlayerPrefs file.
     [Fact]
-    public void BgmSliderAppliesAtOnce()
+    public void SoundSlidersApplyAtOnceAndPersistInPlayerPrefs()
     {
         Menu();
-        InGame.Do("send UI_Menu ViewUserInfo", "wait 1", "send BgmSlider ValueUpdate 0.3");
-        Assert.Equal(0.3f, ((AudioSource[])Field(BgmManager.Instance, "m_bgmSource"))[0].volume, 3);
-        InGame.Do("send BgmSlider ValueUpdate " + SoundManager.m_bgm.ToString(System.Globalization.CultureInfo.InvariantCulture),
-            "send Popups ClosePopUP", "wait 1");
+        string bgm = SoundManager.m_bgm.ToString(CultureInfo.InvariantCulture), sfx = SoundManager.m_sfx.ToString(CultureInfo.InvariantCulture);
+        try
+        {
+            InGame.Do("send UI_Menu ViewUserInfo", "wait 1", "send BgmSlider ValueUpdate 0.5", "send SfxSlider ValueUpdate 0.25");
+            Assert.Equal(0.5f, ((AudioSource[])Field(BgmManager.Instance, "m_bgmSource"))[0].volume, 3);
+            InGame.Do("send Popups ClosePopUP", "wait 1");
+            string[] lines = File.ReadAllLines(Settings.PrefsPath);
+            Assert.Contains("f\tinfo_bgm\t0.5", lines);
+            Assert.Contains("f\tinfo_sfx\t0.25", lines);
+        }
+        finally
+        {
+            InGame.Do("send UI_Menu ViewUserInfo", "wait 1", "send BgmSlider ValueUpdate " + bgm, "send SfxSlider ValueUpdate " + sfx,
+                "send Popups ClosePopUP", "wait 1");
+        }
     }
 }

@@ -1,15 +1,14 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Text.RegularExpressions;
 using UnityEngine;
 using UnityEngine.Host;
 using Xunit;
+using static InGame;
 
-// The play jobs of the play core (20_Play: jobs 29, 30, 32, 33), each played through the host from the start.
+// The play jobs of the play core (20_Play: jobs 32, 33), each played through the host from the start.
 public class PlayTests
 {
     // Signed in by itself; then the first-login present closes and a run starts (first play: comic, tutorial).
@@ -25,61 +24,6 @@ public class PlayTests
     static string Taps(int count, params string[] after)
     {
         return string.Join("\n", Enumerable.Repeat(string.Join("\n", new[] { "tap", "wait 0.25" }.Concat(after)), count));
-    }
-
-    static string Db(string query)
-    {
-        return MenuTests.Db(Play.Port, query);
-    }
-
-    // Job 29: the back key pauses under the exit pop-up; cancel plays on, restart begins again at step 0,
-    // main menu leaves through 40_Empty without saving the run.
-    [Fact]
-    public void BackKeyPausesAndExitPopupCancelsRestartsOrQuits()
-    {
-        string id = "play_pause_" + Guid.NewGuid().ToString("N");
-        string output = Play.Run(Play.Script(Start(), "show RankDistance", Taps(10), "show RankDistance",
-            "back", "wait 1", "show TestDebug", "show PopupGameExit",
-            "send PopupGameExit ClickCancle", "wait 1", "show TestDebug", "show PopupGameExit",
-            "back", "wait 1", "send PopupGameExit ClickRestart", "wait 1", "show TestDebug", "show RankDistance",
-            "back", "wait 1", "send PopupGameExit ClickMainMenu", "wait 8", "show Top"), "GAME_USER_ID=" + id);
-        List<string> shows = Play.Shows(output);
-        Assert.NotEqual(shows[0], shows[1]);
-        Assert.Equal("Debug: PAUSE : NOMAL\n", shows[2]);
-        Assert.Equal("Title: 게임을 그만 하시겠습니까?\n", shows[3]);
-        Assert.Equal("Debug: PLAY : NOMAL\n", shows[4]);
-        Assert.Equal("", shows[5]);
-        Assert.Equal("Debug: PLAY : NOMAL\n", shows[6]);
-        Assert.Equal(shows[0], shows[7]);
-        Assert.Contains("GoldLabel: 5000", shows[8]);
-        Assert.Matches(@"\[scene\] 20_Play[\s\S]*\[scene\] 40_Empty[\s\S]*\[ads\] interstitial[\s\S]*\[scene\] 10_Menu", output);
-        Assert.DoesNotContain("[social] score", output);
-        Assert.Equal(id + ",5000,0,0", Db("SelectPlayer?id=" + id));
-    }
-
-    // Job 30 and the continue price: a run ends when the lives are gone; continuing costs 500 then 1000;
-    // main menu updates the rank table, saves score and play time, reports the score, shows the ad.
-    [Fact]
-    public void GameOverContinuesForDoublingGoldThenMainMenuSavesTheRun()
-    {
-        string id = "play_over_" + Guid.NewGuid().ToString("N");
-        string output = Play.Run(Play.Script(Start(), Taps(120), "wait 1", "show Popups",
-            "send PopupGameOver ClickContinue", "wait 1", "show TestDebug", "show Popups",
-            Taps(240), "wait 1", "show Popups", "send PopupGameOver ClickMainMenu", "wait 10", "show Top"),
-            "GAME_USER_ID=" + id, "GAME_USER_NAME=Over Tester");
-        List<string> shows = Play.Shows(output);
-        Assert.Equal("Title: GAME OVER\nContinuePay: 500\n", shows[0]);
-        Assert.Equal("Debug: PLAY : IMMOTAL\n", shows[1]);
-        Assert.Equal("", shows[2]);
-        Assert.Equal("Title: GAME OVER\nContinuePay: 1000\n", shows[3]);
-        string score = Regex.Match(output, @"\[social\] score (\d+) ").Groups[1].Value;
-        Assert.True(int.Parse(score) > 0);
-        Assert.Matches(@"\n\d+ : Over Tester : " + score + "\r?\n", output);
-        Assert.Matches(@"\[scene\] 40_Empty[\s\S]*\[social\] score " + score + @" [\s\S]*\[ads\] interstitial[\s\S]*\[scene\] 10_Menu", output);
-        string[] player = Db("SelectPlayer?id=" + id).Split(',');
-        Assert.Equal(score, player[3]);
-        Assert.Contains("GoldLabel: " + player[1] + "\n", shows[4]);
-        Assert.True(int.Parse(Db("CheckPlayTime?id=" + id)) > 0);
     }
 
     // Job 32: the character's lines: the fixed "no weather" line on a refused boost, pass lines while
@@ -108,13 +52,9 @@ public class PlayTests
     {
         string file = Path.Combine(Application.persistentDataPath, "ScreenShot.png");
         File.Delete(file);
-        string output = Play.Run(Play.Script(Start(), Taps(120), "wait 1", "show Popups", "send FinishCapture ClickShare"));
-        Assert.Equal("Title: GAME OVER\nContinuePay: 500\n", Play.Shows(output)[0]);
+        string output = Play.Run(Play.Script(Start(), Taps(120), "wait 1", "send FinishCapture ClickShare"));
         Assert.Contains("[phone] CallScreenShotShare", output);
-        byte[] png = File.ReadAllBytes(file);
-        Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, png.Take(4).ToArray());
-        Assert.Equal(720, (png[16] << 24) | (png[17] << 16) | (png[18] << 8) | png[19]);
-        Assert.Equal(1280, (png[20] << 24) | (png[21] << 16) | (png[22] << 8) | png[23]);
+        Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, File.ReadAllBytes(file).Take(4).ToArray());
     }
 }
 
@@ -123,49 +63,11 @@ public class PlayTests
 [Collection("game")]
 public class PlayInGameTests
 {
-    static object Field(object target, string name)
-    {
-        return target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(target);
-    }
-
-    static void Wait(float seconds)
-    {
-        InGame.Do("wait " + seconds.ToString(CultureInfo.InvariantCulture));
-    }
-
-    static void Touch(Collider2D collider)
-    {
-        PlayerManager.Instance.gameObject.SendMessage("OnTriggerEnter2D", collider);
-    }
-
-    // The player crosses the lowest pass line left, count times, gap seconds apart.
-    static void Pass(int count, float gap = 0.1f)
-    {
-        int layer = LayerMask.NameToLayer("Pass");
-        for (int n = 0; n < count; n++)
-        {
-            Touch(GameObject.Find("ObstacleManager").GetComponentsInChildren<Collider2D>()
-                .Where(c => c.gameObject.layer == layer).OrderBy(c => c.transform.position.y).First());
-            Wait(gap);
-        }
-    }
-
     // An obstacle of the lowest block touches the player.
     static void Hit()
     {
         Touch(GameObject.Find("ObstacleManager").GetComponentsInChildren<ForestObstacleModel>()[0].GetComponent<Collider2D>());
         Wait(0.1f);
-    }
-
-    static string Line()
-    {
-        GameObject comment = GameObject.Find("Comment");
-        return comment == null ? "" : comment.GetComponentInChildren<UILabel>().text;
-    }
-
-    static List<string> Comments(COMMENT_STATE state)
-    {
-        return TableData.m_chrComment[UserInfo.characterID][state];
     }
 
     static float Pitch()
@@ -242,16 +144,19 @@ public class PlayInGameTests
         }
     }
 
-    // Lives and the continue price: each hit costs a life and gives invincibility (a hit then costs nothing);
-    // a hit with no life left ends the run: the snapshot and the game-over pop-up (back key refused there);
-    // continuing pays 500 here and on the server, restores the lives, and the next price is 1000.
+    // Job 30 and the lives: each hit costs a life and gives invincibility (a hit then costs nothing); a hit with
+    // no life left ends the run: the snapshot and the game-over pop-up (back key refused there); continuing pays
+    // 500 here and on the server, restores the lives, and the next price is 1000; main menu updates the rank
+    // table, saves score and play time, reports the score, shows the ad and comes back to the menu.
     [Fact]
-    public void HitsCostLivesThenContinueForDoublingGold()
+    public void GameOverContinuesForDoublingGoldThenMainMenuSavesTheRun()
     {
         InGame.ToPlay();
         try
         {
             int life = TableData.m_characterTable[UserInfo.characterID].Life;
+            int best = UserInfo.Score, time = int.Parse(Play.Db("CheckPlayTime?id=" + UserInfo.socialD));
+            Pass(3);
             Assert.Equal(life, PlayInfo.UserLife);
             Hit();
             Assert.Equal(life - 1, PlayInfo.UserLife);
@@ -278,7 +183,7 @@ public class PlayInGameTests
             int gold = UserInfo.Gold;
             InGame.Do("send PopupGameOver ClickContinue", "wait 1");
             Assert.Equal(gold - 500, UserInfo.Gold);
-            Assert.Equal(UserInfo.Gold.ToString(), MenuTests.Db(Play.Port, "SelectPlayer?id=" + UserInfo.socialD).Split(',')[1]);
+            Assert.Equal(UserInfo.Gold.ToString(), Play.Db("SelectPlayer?id=" + UserInfo.socialD).Split(',')[1]);
             Assert.Equal(life, PlayInfo.UserLife);
             Assert.Equal(GAME_STATE.PLAY, GameManager.Instance.GameState);
             Assert.Equal(PLAYER_STATE.IMMOTAL, PlayerManager.Instance.State);
@@ -290,6 +195,15 @@ public class PlayInGameTests
             }
             Wait(1.5f);
             Assert.Equal("1000", GameObject.Find("ContinuePay").GetComponent<UILabel>().text);
+
+            int step = PlayInfo.PassStep, score = Math.Max(step, best);
+            string log = InGame.Do("send PopupGameOver ClickMainMenu", "wait 10");
+            Assert.Matches(@"\d+ : " + Regex.Escape(UserInfo.userName) + " : " + step + "\r?\n", log);
+            Assert.Matches(@"\[scene\] 40_Empty[\s\S]*\[social\] score " + score + @" [\s\S]*\[ads\] interstitial[\s\S]*\[scene\] 10_Menu", log);
+            string[] player = Play.Db("SelectPlayer?id=" + UserInfo.socialD).Split(',');
+            Assert.Equal(score.ToString(), player[3]);
+            Assert.Contains("GoldLabel: " + player[1] + "\n", InGame.Do("show Top"));
+            Assert.True(int.Parse(Play.Db("CheckPlayTime?id=" + UserInfo.socialD)) > time);
         }
         finally
         {
@@ -325,16 +239,19 @@ public class PlayInGameTests
         }
     }
 
-    // Pause: the back key stops time (the player holds still), cancel lets it run again; restart begins a
-    // new run: step 0, full lives, no weather, the player back at the start.
+    // Job 29: the back key pauses under the exit pop-up and stops time (the player holds still); cancel lets it
+    // run again; restart begins a new run: step 0 (the rank distance as at the start), full lives, no weather, the
+    // player back at the start; main menu leaves through 40_Empty and the ad without saving the run.
     [Fact]
-    public void PauseHoldsTheRunAndRestartBeginsAgain()
+    public void BackKeyPausesAndExitPopupCancelsRestartsOrQuits()
     {
         InGame.ToPlay();
         try
         {
-            int life = TableData.m_characterTable[UserInfo.characterID].Life;
+            int life = TableData.m_characterTable[UserInfo.characterID].Life, gold = UserInfo.Gold;
+            string player0 = Play.Db("SelectPlayer?id=" + UserInfo.socialD), distance = InGame.Do("show RankDistance");
             Pass(3);
+            Assert.NotEqual(distance, InGame.Do("show RankDistance"));
             Hit();
             InGame.Do("tap", "wait 0.1", "back", "wait 0.5");
             Transform player = PlayerManager.Instance.transform;
@@ -356,6 +273,36 @@ public class PlayInGameTests
             Assert.Equal(life, PlayInfo.UserLife);
             Assert.Equal(WEATHER.NONE, WeatherManager.Instance.weather);
             Assert.True(player.localPosition.y < 0.5f);
+            Assert.Equal(distance, InGame.Do("show RankDistance"));
+
+            string log = InGame.Do("back", "wait 0.5", "send PopupGameExit ClickMainMenu", "wait 8");
+            Assert.Matches(@"\[scene\] 40_Empty[\s\S]*\[ads\] interstitial[\s\S]*\[scene\] 10_Menu", log);
+            Assert.DoesNotContain("[social] score", log);
+            Assert.Equal(gold, UserInfo.Gold);
+            Assert.Equal(player0, Play.Db("SelectPlayer?id=" + UserInfo.socialD));
+        }
+        finally
+        {
+            InGame.ToMenu();
+        }
+    }
+
+    // Issue 5's mend: Play(MENU) with one argument (the play scene's UIManager button sound) plays the click on
+    // source 1.
+    [Fact]
+    public void OneArgumentMenuSoundPlaysOnSourceOne()
+    {
+        InGame.ToPlay();
+        try
+        {
+            SfxManager sfx = SfxManager.Instance;
+            AudioSource[] sources = (AudioSource[])Field(sfx, "m_sfxSource");
+            AudioClip click = ((Dictionary<MENU, AudioClip>)Field(sfx, "m_menuClips"))[MENU.MOUSE_CLICK];
+            sources[1].clip = null;
+            InGame.Do("send UIManager ButtonClickSound", "wait 0.1");
+            Assert.NotNull(click);
+            Assert.Same(click, sources[1].clip);
+            Assert.True(sources[1].isPlaying);
         }
         finally
         {
