@@ -287,10 +287,13 @@ public static class Program
         {
             return null;
         }
-        if (button == null || !button.activeInHierarchy || !OnScreen(button.transform))
+        if (button == null)
         {
-            return button == null ? "its button is not on screen"
-                : "its button " + button.name + " is not on screen (" + button.transform.parent.parent.name + "'s board is hidden)";
+            return "its button is not on screen";
+        }
+        if (!button.activeInHierarchy || !OnScreen(button.transform))
+        {
+            return "its button " + button.name + " is not on screen (" + button.transform.parent.parent.name + "'s board is hidden)";
         }
         Collider collider = button.GetComponent<Collider>();
         if (collider != null && !collider.enabled)
