@@ -58,6 +58,10 @@ public static class TableData {
         int i, tableSize;
         int index_ID;
         CharacterData charData;    
+        // 받지 못한 테이블은 로드 실패로 남긴다 (WWWAssetLoader 가 에러를 로그)
+        if(!bSuccess) {
+            return;
+        }
         AssetBundle tableBundle = www.LoadData.assetBundle;
         readData = (ExcelReadData)tableBundle.Load("character");
         readData.DecodeString();
@@ -198,6 +202,9 @@ public static class TableData {
     private static void AudioTableInit(bool bSuccess) {
         int tableSize, i, index_ID;
         AudioData audioData;
+        if(!bSuccess) {
+            return;
+        }
         AssetBundle tableBundle = www.LoadData.assetBundle;
         #region BGM
         readData = (ExcelReadData)tableBundle.Load("bgm");

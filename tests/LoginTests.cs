@@ -34,7 +34,7 @@ public class LoginTests
     }
 
     // Job 2: the game table (from the server) and the sound table load, and the version check
-    // waiting on them goes on to sign-in.
+    // waiting on them goes on to sign-in. A failed fetch (no network) is logged and the login waits.
     [Fact]
     public void TablesLoadAndTheLoginGoesOn()
     {
@@ -43,6 +43,11 @@ public class LoginTests
         Assert.Contains("Version : 1", Before(output, "[scene] 05_Login"));
         Assert.Contains("[social] sign-in ", output);
         Assert.Contains("[scene] 10_Menu", output);
+
+        string offline = Play.Run("wait 4\n", "GAME_NETWORK=0");
+        Assert.Contains("Unable to resolve host", offline);
+        Assert.DoesNotContain("[error]", offline);
+        Assert.DoesNotContain("Version : ", offline);
     }
 
     // Job 3: a newer server version opens VersionConfirm and holds the sign-in; Ok asks the phone
