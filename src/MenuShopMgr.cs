@@ -75,7 +75,7 @@ public class MenuShopMgr : MonoBehaviour
 
                 //UI 패스 연결
                 MenuMgr.Instance.IsBuyCharacter = true;
-                MenuMgr.Instance.CharacterChange(MenuMgr.Instance.m_uiMenu.m_charcterVeiw.CurrViewIdx);
+                MenuMgr.Instance.CharacterChange(m_currBuyChrId);
 
 
                 UI_popupManager.Instance.OpenPopUP(UI_popupManager.POPUP.MESSAGE);

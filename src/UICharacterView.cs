@@ -70,7 +70,7 @@ public class UICharacterView : MonoBehaviour
             for (int viewCnt = 0; viewCnt < m_length; viewCnt++)
             {
                 //자과 텍스처 릴리스
-                Destroy(m_viewElements[viewCnt]);
+                Destroy(m_viewElements[viewCnt].gameObject);
                 m_viewElements[viewCnt] = null;
             }
             m_viewElements = null;
@@ -89,7 +89,8 @@ public class UICharacterView : MonoBehaviour
         CharacterData charData;
         Texture2D tex;
         UICharacterViewEle charElement;
-        for (int viewCnt = 0; viewCnt < m_length; viewCnt++)
+        int viewIdx = 0;
+        for (int viewCnt = 0; viewCnt < m_viewElements.Length; viewCnt++)
         {
             charData = TableData.m_characterTable[viewCnt];
             texPath = charData.m_path + textureNameStr;
@@ -97,13 +98,18 @@ public class UICharacterView : MonoBehaviour
             tex = (Texture2D)Resources.Load(texPath);
             if (null == tex)
             {
+                //텍스처 없는 캐릭터는 빼고 앞으로 당김
                 m_length--;
+                if (viewCnt < UserInfo.characterID)
+                {
+                    m_currViewIdx--;
+                }
                 continue;
             }
 
             //엘레멘트 생성
             charElement = ((GameObject)Instantiate(m_viewPrefab)).GetComponent<UICharacterViewEle>();
-            charElement.InitTransform(m_myTrs, new Vector3(modelSpace * (viewCnt - m_currViewIdx), 0f, 0f));
+            charElement.InitTransform(m_myTrs, new Vector3(modelSpace * (viewIdx - m_currViewIdx), 0f, 0f));
             //아이디 전송
             charElement.m_characterID = viewCnt;
 
@@ -138,7 +144,7 @@ public class UICharacterView : MonoBehaviour
             //텍스처 씌우기
             charElement.SetTexture(tex);
             //넣기 끝
-            m_viewElements[viewCnt] = charElement;
+            m_viewElements[viewIdx++] = charElement;
         }
 
     }
@@ -228,7 +234,7 @@ public class UICharacterView : MonoBehaviour
 
     public void SelectCurrCharacter() 
     {
-        MenuMgr.Instance.CharacterChange(m_currViewIdx);
+        MenuMgr.Instance.CharacterChange(CurrCharacterID);
     }
     
     //캐릭터 변경 성공 처리

@@ -52,7 +52,7 @@ public class UI_Menu : MonoBehaviour
 	{
 		m_characterView = true;
 		m_menuCenter.ChacterSelect();
-		m_menuButtom.ChacterSelect(m_charcterVeiw.CurrViewIdx);
+		m_menuButtom.ChacterSelect(m_charcterVeiw.CurrCharacterID);
 		m_userComment.UnView();
 	}
 

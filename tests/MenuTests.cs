@@ -98,6 +98,26 @@ public class MenuTests
         Assert.Equal("NoAdsPrice: 광고 제거\n", shows[5]);
         Assert.Equal("0,1", Play.Db("GetCharacter?id=menu_buy"));
         Assert.Equal("menu_buy,2000,1,0", Play.Db("SelectPlayer?id=menu_buy"));
+
+        // A character without its art (Bolt's) is left out of the cards: the next card is the one after
+        // it, and buying it changes to that character.
+        string root = Path.Combine(Path.GetTempPath(), "game-test-root-" + System.Environment.ProcessId);
+        foreach (string file in Directory.GetFiles(Path.Combine(Play.Root, "Assets"), "*", SearchOption.AllDirectories))
+        {
+            string to = Path.Combine(root, Path.GetRelativePath(Play.Root, file));
+            Directory.CreateDirectory(Path.GetDirectoryName(to));
+            File.Copy(file, to, true);
+        }
+        File.Delete(Path.Combine(root, "Assets", "Resources", "character", "chr1", "main.png"));
+        Play.Run(Login, "GAME_USER_ID=menu_noart");
+        Play.Db("updateMoney?id=menu_noart&gold=5000");
+        shows = Play.Shows(Play.Run(Play.Script(Login, Clear, "send UI_Menu ChacterSelect", "send CharacterView RightMove", "wait 1",
+            "show CharacterInfo", "send ShopMgr BuyCurrCharacter", "wait 1", "send Confirm Ok", "wait 2", "show Popups"),
+            "GAME_USER_ID=menu_noart", "GAME_ROOT=" + root));
+        Assert.Contains("Name: Rocky\nPrice: 8000", shows[0]);
+        Assert.Equal("Text: 구매가 완료 되었습니다.\n", shows[1]);
+        Assert.Equal("0,2", Play.Db("GetCharacter?id=menu_noart"));
+        Assert.StartsWith("menu_noart,2000,2,", Play.Db("SelectPlayer?id=menu_noart"));
     }
 
     // Job 10: the user info pop-up: the signed-in name, the server's total rank, play time in h/m/s; and its
