@@ -61,6 +61,7 @@ public class WorldGold : WorldItem {
 		m_pivotTrs.localPosition =pos;
 
 		m_pivotObj.SetActive(true);
+		TakeMove = P_VoidFnc;
 
 		m_playDelay = delay;
 		StartCoroutine(delayFncName);
@@ -183,6 +184,7 @@ public class WorldGold : WorldItem {
 
 	public override void UnView ()
 	{
+		m_myTrs.localPosition = Vector3.zero;
 		m_pivotObj.SetActive(false);
 		m_bCheckViewTime = false;
 		if(m_coroutine) {

@@ -88,12 +88,13 @@ public class WorldItem : MonoBehaviour {
 	protected void P_TakeMove() {
 		m_moveTime += Time.deltaTime * lerpSpeed;
 		
-		// The time is clamped and the step switched off before Disable, so the last frame puts the
-		// item exactly on the player.
+		// At the end the step is switched off and Disable puts the item back to the pool, its
+		// position reset.
 		if(m_moveTime > 1f) {
 			m_moveTime = 1f;
 			TakeMove = P_VoidFnc;
 			Disable();
+			return;
 		}
 
 		// The curve ends at the player's current position, so the item follows a moving player.

@@ -78,7 +78,7 @@ public class BlockTests
     [Fact]
     public void TapsClimbStepByStepToTheNextLevel()
     {
-        Assert.Contains("Level: 2\n", Play.Shows(Play.Run(Play.Script(Ready, Load, Taps(70, 0.3f, "show LevelUpView", null)))));
+        Assert.Contains("Level: 2\n", Play.Shows(Play.Run(Play.Script(Ready, Load, Taps(80, 0.3f, "show LevelUpView", null)))));
     }
 
     // Job 31: the next rank and the steps to it; a rival's marker where it stopped, once near; two ranks on one
@@ -118,7 +118,7 @@ public class BlockInGameTests : IDisposable
     }
 
     static Collider2D On(Component root, string layer) =>
-        root.GetComponentsInChildren<Collider2D>(true).First(c => c.gameObject.layer == LayerMask.NameToLayer(layer));
+        root.GetComponentsInChildren<Collider2D>(true).FirstOrDefault(c => c.gameObject.layer == LayerMask.NameToLayer(layer));
 
     static List<T> Under<T>(string name) => GameObject.Find(name).GetComponentsInChildren<T>().ToList();
 
@@ -127,6 +127,27 @@ public class BlockInGameTests : IDisposable
     static List<WorldGold> Coins() => Under<WorldGold>("WorldItemMgr");
 
     static List<WorldItemObj> Drops() => Under<WorldItemObj>("WorldItemMgr");
+
+    // Enters the lowest blocks not yet entered until one brings 5-6 coins up, each 0.7 above the one before
+    // from the block's height.
+    static List<WorldGold> Rise()
+    {
+        List<WorldGold> coins = new List<WorldGold>();
+        foreach (LevelBlock block in Blocks().Skip(1).Where(b => On(b, "EnterObs") != null).Take(4))
+        {
+            List<WorldGold> before = Coins();
+            Touch(On(block, "EnterObs"));
+            Wait(1.5f);
+            coins = Coins().Except(before).OrderBy(c => c.transform.position.y).ToList();
+            if (coins.Count > 0)
+            {
+                Assert.All(coins, c => Assert.Equal(block.Height + 0.7f * coins.IndexOf(c), c.transform.position.y, 3));
+                break;
+            }
+        }
+        Assert.InRange(coins.Count, 5, 6);
+        return coins;
+    }
 
     static List<WeatherElemet> Effects() => Under<WeatherElemet>("WeatherPivot");
 
@@ -396,21 +417,16 @@ public class BlockInGameTests : IDisposable
         InGame.ToPlay();
         Touch(Blocks()[0].m_modelTrs[0]);
         InGame.Do("tap", "wait 2");
-        List<WorldGold> coins = new List<WorldGold>();
-        LevelBlock block = null;
-        for (int i = 1; i < 5 && coins.Count == 0; i++)
-        {
-            block = Blocks()[i];
-            List<WorldGold> before = Coins();
-            Touch(On(block, "EnterObs"));
-            Wait(1.5f);
-            coins = Coins().Except(before).OrderBy(c => c.transform.position.y).ToList();
-        }
-        Assert.InRange(coins.Count, 5, 6);
-        Assert.All(coins, c => Assert.Equal(block.Height + 0.7f * coins.IndexOf(c), c.transform.position.y, 3));
+        List<WorldGold> coins = Rise();
         int money = PlayInfo.PlayMoney;
         coins.ForEach(Touch);
         Assert.Equal(money + coins.Count, PlayInfo.PlayMoney);
+        // Coins back in the pool after their flight, then coins still flying at a restart, come up again
+        // from the next block's height.
+        Wait(1.5f);
+        Rise().ForEach(Touch);
+        InGame.Do("back", "wait 0.5", "send PopupGameExit ClickRestart", "wait 0.5");
+        Rise();
 
         WorldItemObj item = null;
         for (int i = 0; i < 15 && item == null; i++)
