@@ -16,6 +16,7 @@ public class BgmManager : MonoBehaviour {
             if (null==instance) {
                 instance = ((GameObject) Instantiate(Resources.Load("sound/soundprefab/BGM"))).GetComponent<BgmManager>();
                 instance.Init();
+                instance.CheckLoadFnc = instance.P_VoidFnc;
             }
             return instance;
         }
@@ -27,8 +28,6 @@ public class BgmManager : MonoBehaviour {
         {
             instance = ((GameObject)Instantiate(Resources.Load("sound/soundprefab/BGM"))).GetComponent<BgmManager>();
             instance.Init();
-            // Only this path sets CheckLoadFnc at creation. An instance made through Instance
-            // keeps it null until Play or BoostPlay assigns it.
             instance.CheckLoadFnc = instance.P_VoidFnc;
         }
     }

@@ -41,13 +41,12 @@ public class LogInManager : MonoBehaviour
     {
         GooglePlay.Instance.PlatformActivate();
         UnityToAndroid.checkConnect = true;
+        m_stateLabel.text = "로그인이 필요 합니다.";
         // Version checking waits until the table data has finished loading.
         if (TableData.IsDone)
             SceneStart();
         else
             TableData.WaitCallBack = SceneStart;
-        
-        m_stateLabel.text = "로그인이 필요 합니다.";
     }
 
     void OnDestroy()
@@ -84,7 +83,7 @@ public class LogInManager : MonoBehaviour
         {
             // The server returns the version as a number string; a newer one offers the store, and
             // cancelling still continues to sign-in.
-            float ver = float.Parse(msg);
+            float ver = float.Parse(msg, System.Globalization.CultureInfo.InvariantCulture);
             if (ver > TableData.m_ClinetVersion)
             {
                 m_versionConfirm.Enable();
@@ -632,11 +631,11 @@ public class LogInManager : MonoBehaviour
         {
             if (!UnityToAndroid.isNetworkConn)
             {
-                UIConnectState.CreateError(FaceBookConnect);
+                UIConnectState.CreateError(WebConnect);
             }
             else
             {
-                FaceBookConnect();
+                WebConnect();
             }
         }
     }

@@ -30,7 +30,7 @@ public class StartItemManager : PlayItemManager {
     protected override void IconReposition() {        
         int i = m_itemIcons.Count;
         Vector3 localPos = Vector3.zero;
-        localPos.x = -((i - 1) * 0.5f * m_itemSpace * 0.5f);
+        localPos.x = -((i - 1) * 0.5f * m_itemSpace);
         for(i = 0; i < m_itemIcons.Count; i++) {
             m_itemIcons[i].SetPosition(localPos);
             localPos.x += m_itemSpace;        

@@ -93,8 +93,8 @@ public class TextureSprite : MonoBehaviour
 
     public void ViewFrame(int viewFrame, int aniState = 0)
     {
-        m_aniOffSet.x = 0f;
-        m_aniOffSet.y = m_yOffSet * (m_aniStateLength - 1 - aniState) + m_yFrameOffSet * (1 - (m_currAniFrame / m_spriteSizeX));
+        m_aniOffSet.x = viewFrame % m_spriteSizeX * m_xFrameOffSet;
+        m_aniOffSet.y = m_yOffSet * (m_aniStateLength - 1 - aniState) + m_yFrameOffSet * (1 - (viewFrame / m_spriteSizeX));
 
         m_material.SetTextureOffset(mainTexStr, m_aniOffSet);
     }

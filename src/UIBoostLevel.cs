@@ -122,15 +122,14 @@ public class UIBoostLevel : MonoBehaviour {
     }
 
     /// <summary>
-    /// The final lerp runs after clamping is decided. On the last frame Lerp clamps to m_minScale,
-    /// so the button settles at its minimum size.
+    /// The time is clamped to 1 before the final lerp, so the button settles at its minimum size.
     /// </summary>
     private void PingPongFinish()
     {
         m_scaleTime += Time.deltaTime*m_scaleSpeed;
         if (m_scaleTime > 1)
         {
-            m_scaleTime = 0;
+            m_scaleTime = 1;
             PingPongFnc = VoidFnc;
         }
         m_boostBtnTrs.localScale = Vector2.Lerp(m_lerpStartScale, m_minScale, m_scaleTime);

@@ -16,7 +16,7 @@ public class UIPopupMgr : MonoBehaviour
     public void Disable()
     {
         m_popupGameExit.UnView();
-        m_popupGameExit.UnView();
+        m_popupGameOver.UnView();
     }
 
     public void DisableBlockBack()

@@ -60,8 +60,8 @@ public class WWWAssetLoader : MonoBehaviour {
 
 	private void ReLoad() {
 		Debug.Log(loadPath + " : ReLoad");
-		StopLoad();
 		StopCoroutine(fncName);
+		loadWWW.Dispose();
 		StartCoroutine(fncName);
 	}
 

@@ -218,13 +218,13 @@ public class WorldItemMgr : MonoBehaviour
 
         this.EnemyWorldItemCreate(
             pivotPosY,
-            (rundomIndex + 1) % (this.m_itemLength - 1),
+            (rundomIndex + 1) % this.m_itemLength,
             0f
             );
 
         this.EnemyWorldItemCreate(
             pivotPosY,
-            (rundomIndex + 2) % (this.m_itemLength - 1),
+            (rundomIndex + 2) % this.m_itemLength,
             0.4f
             );
     }
