@@ -82,7 +82,7 @@ public class PlayInGameTests
 
     // Job 22: passes within the step time charge the gauge (5 a level, shown on the button, MAX with its line);
     // without weather the button refuses with its line; in weather it launches (zoom, boost BGM, a boost line),
-    // each step spends a point, and it ends in short invincibility.
+    // each step spends a point, and it ends in short invincibility, the button back at its size.
     [Fact]
     public void BoostChargesLaunchesInWeatherAndEndsInInvincibility()
     {
@@ -134,6 +134,7 @@ public class PlayInGameTests
             Assert.Equal(step + 15, PlayInfo.PassStep);
             Assert.Equal(0, boost.CurrLevel);
             Wait(1.5f);
+            Assert.Equal(1f, button.transform.localScale.x, 3);
             Assert.Equal(PLAYER_STATE.NOMAL, PlayerManager.Instance.State);
             Assert.Equal(size, Camera.main.orthographicSize, 3);
             Assert.Equal(1f, Pitch(), 3);
