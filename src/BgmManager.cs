@@ -16,7 +16,6 @@ public class BgmManager : MonoBehaviour {
             if (null==instance) {
                 instance = ((GameObject) Instantiate(Resources.Load("sound/soundprefab/BGM"))).GetComponent<BgmManager>();
                 instance.Init();
-                instance.CheckLoadFnc = instance.P_VoidFnc;
             }
             return instance;
         }
@@ -28,7 +27,6 @@ public class BgmManager : MonoBehaviour {
         {
             instance = ((GameObject)Instantiate(Resources.Load("sound/soundprefab/BGM"))).GetComponent<BgmManager>();
             instance.Init();
-            instance.CheckLoadFnc = instance.P_VoidFnc;
         }
     }
     private void Update()
@@ -51,6 +49,7 @@ public class BgmManager : MonoBehaviour {
 
     private void Init()
     {
+        CheckLoadFnc = P_VoidFnc;
         m_isLoad = false;
         if (TableData.IsDone)
         {
