@@ -8,7 +8,7 @@ using UnityEngine.Host;
 using Xunit;
 using static InGame;
 
-// Starting a run and the climb through the host (jobs 19, 20, 21, 31): each from the start, as a player types it.
+// Starting a run and the climb through the host: each from the start, as a player types it.
 public class BlockTests
 {
     // Signed in by itself, the first-login pop-ups closed, the shop open.
@@ -22,7 +22,7 @@ public class BlockTests
             + (each == null ? "" : "\n" + each) + (i % 10 == 0 ? "\n" + every : "")));
     }
 
-    // Job 19: the shop's prices; a pick shows its line or is refused (gold, recovery on a life-0 character,
+    // The shop's prices; a pick shows its line or is refused (gold, recovery on a life-0 character,
     // the 100-step boost on a character with that skill); a second touch releases it (its gold free again);
     // GoGo pays on the server.
     [Fact]
@@ -52,7 +52,7 @@ public class BlockTests
         Assert.Equal(id + ",900,1,0", Play.Db("SelectPlayer?id=" + id));
     }
 
-    // Job 20: the first play shows the comic, then the tutorial, and 20_Play loads when that closes; it is
+    // The first play shows the comic, then the tutorial, and 20_Play loads when that closes; it is
     // recorded, so later plays (same session, new login) load 20_Play at once.
     [Fact]
     public void FirstPlayShowsComicAndTutorialThenLaterPlaysLoadAtOnce()
@@ -74,14 +74,14 @@ public class BlockTests
         Assert.Equal("Debug: PLAY : NOMAL\n", Play.Shows(output)[0]);
     }
 
-    // Job 21: taps climb the blocks step by step; ten steps show the level banner.
+    // Taps climb the blocks step by step; ten steps show the level banner.
     [Fact]
     public void TapsClimbStepByStepToTheNextLevel()
     {
         Assert.Contains("Level: 2\n", Play.Shows(Play.Run(Play.Script(Ready, Load, Taps(80, 0.3f, "show LevelUpView", null)))));
     }
 
-    // Job 31: the next rank and the steps to it; a rival's marker where it stopped, once near; two ranks on one
+    // The next rank and the steps to it; a rival's marker where it stopped, once near; two ranks on one
     // step pass together; the start item's boost to step 100 passes several ranks at once.
     [Fact]
     public void RankMarkersAndDistanceToTheNextRankFollowTheClimb()
@@ -178,7 +178,7 @@ public class BlockInGameTests : IDisposable
         Assert.True(enemy == null);
     }
 
-    // Job 21: five blocks of the first two kinds, 6.5 apart, moving, each with its sound and a decoration; a
+    // Five blocks of the first two kinds, 6.5 apart, moving, each with its sound and a decoration; a
     // pass adds one; a level is ten blocks; the gap shrinks to 4 and the kinds grow over ten levels; level 11
     // starts wide again with the first kinds, faster. The banner shows every ten steps.
     [Fact]
@@ -214,7 +214,7 @@ public class BlockInGameTests : IDisposable
         Assert.Matches("^ForestLevel0[01]", Blocks().Last().name);
     }
 
-    // Issue 5's mend (ForestObstacleModel.Stop): a hit stops the block that hit; the others move on.
+    // ForestObstacleModel.Stop: a hit stops the block that hit; the others move on.
     [Fact]
     public void HitStopsTheBlockThatHit()
     {
@@ -229,7 +229,7 @@ public class BlockInGameTests : IDisposable
         Assert.NotEqual(otherX, other.localPosition.x);
     }
 
-    // Job 25: enemies come by level; a hit takes the player's power off their life (gauge); at zero they die
+    // Enemies come by level; a hit takes the player's power off their life (gauge); at zero they die
     // and drop gold or an item; in a boost one touch kills and drops gold.
     [Fact]
     public void EnemiesComeByLevelTakeHitsAndDieToABoost()
@@ -266,7 +266,7 @@ public class BlockInGameTests : IDisposable
         Assert.InRange(Coins().Count - coins, level, level + 1);
     }
 
-    // Job 26: the 100th block is a boss, 8 above the last; entering shows its gauge; a hit takes power + boost/2
+    // The 100th block is a boss, 8 above the last; entering shows its gauge; a hit takes power + boost/2
     // and drops an item and ten coins; in a boost power + 3 x level x boost, ending the boost; its attack
     // costs a life; at zero its body goes and it drops coins worth its table life and three items.
     [Fact]
@@ -330,7 +330,7 @@ public class BlockInGameTests : IDisposable
         Assert.Equal(money + TableData.m_bossTable[0].m_hp, PlayInfo.PlayMoney);
     }
 
-    // Job 28: the swamp holds the player (heavy, no gravity) and fades it with its gauge, with a line; leaving
+    // The swamp holds the player (heavy, no gravity) and fades it with its gauge, with a line; leaving
     // restores the body; staying until the gauge runs out costs a life.
     [Fact]
     public void SwampHoldsAndFadesUntilLeftOrItsGaugeRunsOut()
@@ -368,8 +368,8 @@ public class BlockInGameTests : IDisposable
         Assert.Equal(life - 1, PlayInfo.UserLife);
     }
 
-    // Job 23: every 20 steps a weather may come: effect, sound, the player's body for it, a line; it ends by
-    // itself. Issue 5's mend: each weather plays its own clip.
+    // Every 20 steps a weather may come: effect, sound, the player's body for it, a line; it ends by
+    // itself. Each weather plays its own clip.
     [Fact]
     public void WeatherComesEveryTwentyStepsWithItsSoundAndBodyAndEndsByItself()
     {
@@ -409,7 +409,7 @@ public class BlockInGameTests : IDisposable
         WeatherManager.Instance.Relese();
     }
 
-    // Job 24: entering a block may bring 5-6 coins up from its height; each adds to the run's gold; a dropped
+    // Entering a block may bring 5-6 coins up from its height; each adds to the run's gold; a dropped
     // item taken starts its buff with its line (recovery: a life).
     [Fact]
     public void CoinsOnEnteringABlockPayAndItemsTakenStartTheirBuffs()
@@ -445,7 +445,7 @@ public class BlockInGameTests : IDisposable
             Assert.True(Player.ItemBuff.m_buff[item.myType].IsActive);
     }
 
-    // Job 27: the picks as buttons (100-step boost on the start bar, others on the use bar); a use item starts
+    // The picks as buttons (100-step boost on the start bar, others on the use bar); a use item starts
     // its buff (a shield takes a hit for a life); the start item launches the boost, during which none works.
     [Fact]
     public void RunItemButtonsStartBuffsAndTheItemBoost()
@@ -470,7 +470,7 @@ public class BlockInGameTests : IDisposable
         Assert.Equal(1, PlayInfo.MoneyMultiply);
     }
 
-    // Jobs 27 and 29: a refused item and a skill with a use left stay on the use bar, so a restart's new bar
+    // A refused item and a skill with a use left stay on the use bar, so a restart's new bar
     // replaces them (Rocky: the shield skill, two uses).
     [Fact]
     public void RestartReplacesTheRefusedItemAndTheSkillWithUsesLeft()

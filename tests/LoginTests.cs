@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-// Start and sign-in (jobs 1-5), played through the host from the start.
+// Start and sign-in, played through the host from the start.
 public class LoginTests
 {
     const string NeedLogin = "StateLabel: 로그인이 필요 합니다.";
@@ -20,7 +20,7 @@ public class LoginTests
         return output.Substring(at);
     }
 
-    // Job 1: the logo stays its view time, fades, loads 05_Login, fades out and goes away.
+    // The logo stays its view time, fades, loads 05_Login, fades out and goes away.
     [Fact]
     public void LogoFadesIntoTheLoginScene()
     {
@@ -33,7 +33,7 @@ public class LoginTests
         Assert.EndsWith("[host] no active object Logo", output.TrimEnd());
     }
 
-    // Job 2: the game table (from the server) and the sound table load, and the version check
+    // The game table (from the server) and the sound table load, and the version check
     // waiting on them goes on to sign-in. A failed fetch (no network) is logged and the login waits.
     [Fact]
     public void TablesLoadAndTheLoginGoesOn()
@@ -50,7 +50,7 @@ public class LoginTests
         Assert.DoesNotContain("Version : ", offline);
     }
 
-    // Job 3: a newer server version opens VersionConfirm and holds the sign-in; Ok asks the phone
+    // A newer server version opens VersionConfirm and holds the sign-in; Ok asks the phone
     // for the store, cancel goes on to sign-in and the menu.
     [Fact]
     public void NewerVersionOffersTheStoreAndCancelSignsIn()
@@ -66,7 +66,7 @@ public class LoginTests
         Assert.Contains("[scene] 10_Menu", cancelled);
     }
 
-    // Job 4: a new player signs in through the server chain to the menu with the tutorial and the
+    // A new player signs in through the server chain to the menu with the tutorial and the
     // 5000-gold present; signing in again (same id) gives no present and keeps the server's gold.
     [Fact]
     public void NewPlayerGetsPresentAndTutorialOnlyOnce()
@@ -88,7 +88,7 @@ public class LoginTests
         Assert.Contains("no active object MenuTuto(Clone)", again);
     }
 
-    // Job 4: a refused sign-in shows the failure text, then asks to log in; a retry asks the
+    // A refused sign-in shows the failure text, then asks to log in; a retry asks the
     // sign-in service again (the pending flag is cleared) and nothing is loaded.
     [Fact]
     public void RefusedSignInShowsFailureAndCanBeRetried()
@@ -104,7 +104,7 @@ public class LoginTests
         Assert.DoesNotContain("[scene] 10_Menu", output);
     }
 
-    // Job 5: the network drops after sign-in; the user data request fails into the ConnectError
+    // The network drops after sign-in; the user data request fails into the ConnectError
     // alert; when the network returns the alert closes and the request runs again to the menu.
     [Fact]
     public void LostConnectionAlertsAndResumesTheLogin()

@@ -7,7 +7,7 @@ using UnityEngine.Host;
 using Xunit;
 using static InGame;
 
-// The menu jobs (10_Menu: jobs 6-10, 13-18 and 34), each played through the host from the start.
+// The menu (10_Menu), each test played through the host from the start.
 public class MenuTests
 {
     // The tables load, the version matches and sign-in runs by itself; then the first-login
@@ -15,7 +15,7 @@ public class MenuTests
     const string Login = "wait 11";
     const string Clear = "send Popups ClosePopUP\nsend MenuTuto(Clone) DestoryThis\nwait 1";
 
-    // Job 6: a new player's main screen on a server with the notice up and two events: gold, the notice
+    // A new player's main screen on a server with the notice up and two events: gold, the notice
     // opened by the device, an icon per event (Starbucks opens its page).
     [Fact]
     public void MainScreenShowsGoldNoticeAndEventIcons()
@@ -28,7 +28,7 @@ public class MenuTests
         Assert.DoesNotContain("[host] no active object", output);
     }
 
-    // Job 7: the character cards: the info panel and right button follow LeftMove/RightMove, which stop
+    // The character cards: the info panel and right button follow LeftMove/RightMove, which stop
     // at both ends; back on the character screen returns to the main buttons, not the quit question.
     [Fact]
     public void CharacterCardsShowInfoAndButtonAndStopAtTheEnds()
@@ -53,7 +53,7 @@ public class MenuTests
         Assert.Equal("", shows[8]);
     }
 
-    // Job 8: SelectCurrCharacter changes the character on the server: a later login starts with it; a change
+    // SelectCurrCharacter changes the character on the server: a later login starts with it; a change
     // the server refuses shows the failure and leaves the menu unlocked.
     [Fact]
     public void ChangedCharacterIsKeptForTheNextLogin()
@@ -78,7 +78,7 @@ public class MenuTests
         Assert.Contains("Name: Bolt", shows[1]);
     }
 
-    // Job 9: buying asks first, takes the gold on the server and marks the character owned; too little
+    // Buying asks first, takes the gold on the server and marks the character owned; too little
     // gold asks to top up and opens the payment pop-up.
     [Fact]
     public void BuyingACharacterCostsGoldOrAsksToTopUp()
@@ -120,8 +120,8 @@ public class MenuTests
         Assert.StartsWith("menu_noart,2000,2,", Play.Db("SelectPlayer?id=menu_noart"));
     }
 
-    // Job 10: the user info pop-up: the signed-in name, the server's total rank, play time in h/m/s; and its
-    // language list (job 34), filled from the localization data.
+    // The user info pop-up: the signed-in name, the server's total rank, play time in h/m/s; and its
+    // language list, filled from the localization data.
     [Fact]
     public void UserInfoShowsNameRankAndPlayTime()
     {
@@ -133,7 +133,7 @@ public class MenuTests
         Assert.Equal("Name: Info Tester\nRank: " + rank + "\nPlayTime: 1시 2분 5초\nLanguageLabel: Korean\n", Play.Shows(output)[0]);
     }
 
-    // Job 13: the first KakaoTalk share opens the link and, back in the app, gives 1000 gold with the
+    // The first KakaoTalk share opens the link and, back in the app, gives 1000 gold with the
     // present pop-up; a later share only opens the link.
     [Fact]
     public void FirstShareRewardsOnceLaterSharesOnlyOpenTheLink()
@@ -151,7 +151,7 @@ public class MenuTests
         Assert.Equal("1", Play.Db("SelectKakaoLink?id=menu_share"));
     }
 
-    // Job 13, state 2: a share whose app never came back owes the reward; the next login pays it once.
+    // Share state 2: a share whose app never came back owes the reward; the next login pays it once.
     [Fact]
     public void ShareRewardOwedIsPaidAtTheNextLogin()
     {
@@ -165,7 +165,7 @@ public class MenuTests
         Assert.Contains("GoldLabel: 6000", Play.Shows(Play.Run(Play.Script(Login, "show Top"), id))[0]);
     }
 
-    // Job 14: the gold box: the box animation runs (back is locked meanwhile), then the prize's gold and
+    // The gold box: the box animation runs (back is locked meanwhile), then the prize's gold and
     // the present pop-up; once the day's boxes are all opened the server's "-1" says so.
     [Fact]
     public void GoldBoxGivesAPrizeUntilAllAreOpened()
@@ -181,7 +181,7 @@ public class MenuTests
         Assert.Equal("Text: 모든 상자가 열렸습니다\\n내일 다시 참여해주세요\n", shows[3]);
     }
 
-    // Job 15: a launch from a push gives 500 gold and its present pop-up; the notice and web links are
+    // A launch from a push gives 500 gold and its present pop-up; the notice and web links are
     // opened by the device.
     [Fact]
     public void PushRewardAndLinksOpenedByTheDevice()
@@ -196,7 +196,7 @@ public class MenuTests
         Assert.Contains("[phone] CallRenreviaMove", output);
     }
 
-    // Job 16: back closes the open pop-up, else asks to quit; AdsView shows the loaded interstitial and
+    // Back closes the open pop-up, else asks to quit; AdsView shows the loaded interstitial and
     // quitting with an ad loaded quits.
     [Fact]
     public void BackClosesPopupThenAsksToQuit()
@@ -210,7 +210,7 @@ public class MenuTests
         Assert.Contains("[app] Quit", output);
     }
 
-    // Job 16: with no ad loaded, quitting and AdsView wait for it, and back is locked while they wait.
+    // With no ad loaded, quitting and AdsView wait for it, and back is locked while they wait.
     [Fact]
     public void WithoutAnAdQuitWaitsAndBackIsLocked()
     {
@@ -222,7 +222,7 @@ public class MenuTests
         Assert.DoesNotContain("[ads] interstitial", output);
     }
 
-    // Job 17: the payment pop-up offers no-ads; a purchase goes to the billing host, which answers
+    // The payment pop-up offers no-ads; a purchase goes to the billing host, which answers
     // unpaid: nothing is credited.
     [Fact]
     public void UnpaidPurchaseCreditsNothing()
@@ -237,7 +237,7 @@ public class MenuTests
         Assert.Equal("menu_unpaid,5000,0,0", Play.Db("SelectPlayer?id=menu_unpaid"));
     }
 
-    // Job 18: the achievements and leaderboard buttons open the sign-in service's screens.
+    // The achievements and leaderboard buttons open the sign-in service's screens.
     [Fact]
     public void AchievementsAndLeaderboardOpen()
     {
@@ -246,7 +246,7 @@ public class MenuTests
         Assert.Contains("[social] leaderboard UI", output);
     }
 
-    // Job 34: Unity Ads (unsupported off a phone) keeps waiting, ButtonTest logs, MenuDebug shows the user.
+    // Unity Ads (unsupported off a phone) keeps waiting, ButtonTest logs, MenuDebug shows the user.
     [Fact]
     public void SmallMenuPartsDoTheirOneThing()
     {
@@ -258,8 +258,8 @@ public class MenuTests
     }
 }
 
-// The menu inside this process: a paid answer from the billing host (job 17), the user comment with its newlines
-// (job 12), the sound sliders' live volume (job 11).
+// The menu inside this process: a paid answer from the billing host, the user comment with its newlines,
+// the sound sliders' live volume.
 [Collection("game")]
 public class MenuInGameTests
 {
@@ -268,7 +268,7 @@ public class MenuInGameTests
         InGame.Do("send Popups ClosePopUP", "send MenuTuto(Clone) DestoryThis", "send UI_Menu MainUI", "wait 1");
     }
 
-    // Job 17: a paid answer credits the gold (here and on the server); paid no-ads sets bNoAds, swaps the
+    // A paid answer credits the gold (here and on the server); paid no-ads sets bNoAds, swaps the
     // ad button and greys the no-ads product.
     [Fact]
     public void PaidPurchaseCreditsGoldAndNoAds()
@@ -299,7 +299,7 @@ public class MenuInGameTests
         }
     }
 
-    // Job 12 (NoLine mend: '%' used to become '\0'; a host line cannot hold a newline): typing drops newlines
+    // The user comment (NoLine: '%' used to become '\0'; a host line cannot hold a newline): typing drops newlines
     // and '%'; done, the comment goes to the server with '%' for spaces (DBManager escapes the '&') and comes
     // back on the next login.
     [Fact]
@@ -316,7 +316,7 @@ public class MenuInGameTests
         input.value = "";
     }
 
-    // Job 11: a slider sets the volume at once, while the pop-up is still open; closing it saves both to the
+    // A slider sets the volume at once, while the pop-up is still open; closing it saves both to the
     // PlayerPrefs file.
     [Fact]
     public void SoundSlidersApplyAtOnceAndPersistInPlayerPrefs()

@@ -8,7 +8,7 @@ using UnityEngine.Host;
 using Xunit;
 using static InGame;
 
-// The play jobs of the play core (20_Play: jobs 32, 33), each played through the host from the start.
+// The play core (20_Play), each test played through the host from the start.
 public class PlayTests
 {
     // Signed in by itself; then the first-login present closes and a run starts (first play: comic, tutorial).
@@ -26,7 +26,7 @@ public class PlayTests
         return string.Join("\n", Enumerable.Repeat(string.Join("\n", new[] { "tap", "wait 0.25" }.Concat(after)), count));
     }
 
-    // Job 32: the character's lines: the fixed "no weather" line on a refused boost, pass lines while
+    // The character's lines: the fixed "no weather" line on a refused boost, pass lines while
     // climbing, a death line on a hit, a boost line on the start item's boost, the fixed line per item used.
     [Fact]
     public void CharacterCommentsFollowTheRun()
@@ -45,7 +45,7 @@ public class PlayTests
         Assert.Contains("Line: Shield on!\n", shows.Skip(83));
     }
 
-    // Job 33: at the end of the run the snapshot is taken; share writes it where the device's share picks it
+    // At the end of the run the snapshot is taken; share writes it where the device's share picks it
     // up (a PNG of the screen) and hands it to the device.
     [Fact]
     public void FinishSnapshotIsSavedAndShared()
@@ -80,7 +80,7 @@ public class PlayInGameTests
         return GameObject.Find(name) != null;
     }
 
-    // Job 22: passes within the step time charge the gauge (5 a level, shown on the button, MAX with its line);
+    // Passes within the step time charge the gauge (5 a level, shown on the button, MAX with its line);
     // without weather the button refuses with its line; in weather it launches (zoom, boost BGM, a boost line),
     // each step spends a point, and it ends in short invincibility, the button back at its size.
     [Fact]
@@ -145,7 +145,7 @@ public class PlayInGameTests
         }
     }
 
-    // Job 30 and the lives: each hit costs a life and gives invincibility (a hit then costs nothing); a hit with
+    // The game over and the lives: each hit costs a life and gives invincibility (a hit then costs nothing); a hit with
     // no life left ends the run: the snapshot and the game-over pop-up (back key refused there); continuing pays
     // 500 here and on the server, restores the lives, and the next price is 1000; main menu updates the rank
     // table, saves score and play time, reports the score, shows the ad and comes back to the menu.
@@ -240,7 +240,7 @@ public class PlayInGameTests
         }
     }
 
-    // Job 29: the back key pauses under the exit pop-up and stops time (the player holds still); cancel lets it
+    // The back key pauses under the exit pop-up and stops time (the player holds still); cancel lets it
     // run again; restart begins a new run: step 0 (the rank distance as at the start), full lives, no weather, the
     // player back at the start; main menu leaves through 40_Empty and the ad without saving the run.
     [Fact]
@@ -288,7 +288,7 @@ public class PlayInGameTests
         }
     }
 
-    // Issue 5's mend: Play(MENU) with one argument (the play scene's UIManager button sound) plays the click on
+    // Play(MENU) with one argument (the play scene's UIManager button sound) plays the click on
     // source 1.
     [Fact]
     public void OneArgumentMenuSoundPlaysOnSourceOne()
