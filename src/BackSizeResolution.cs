@@ -13,10 +13,10 @@ public class BackSizeResolution : MonoBehaviour
 
     void Start()
     {
-        float width = (float)Screen.width / (float)Screen.height;
+        float ratio = (float)Screen.width / (float)Screen.height;
         if(null != m_texture)
-            m_texture.width = Mathf.FloorToInt(1280f * width + 0.5f) ;
+            m_texture.width = Mathf.FloorToInt(1280f * ratio + 0.5f) ;
         if (null != m_sprite)
-            m_sprite.width = Mathf.FloorToInt(1280f * width + 0.5f);
+            m_sprite.width = Mathf.FloorToInt(1280f * ratio + 0.5f);
     }
 }

@@ -232,7 +232,7 @@ public class GameFnc
     /// </summary>
     public static float GetVectorAngle(Vector3 o, Vector3 s)
     {
-        float mio;
+        float sign;
 
         Vector3 c = Vector3.Cross(o, s);
         Vector3 orthoDir = o.normalized;
@@ -240,13 +240,13 @@ public class GameFnc
 
         float dot = Vector3.Dot(orthoDir, spriteDir);
 
-        if (c.y < 0) mio = -1;
-        else mio = 1;
+        if (c.y < 0) sign = -1;
+        else sign = 1;
 
         // Rounding can push the dot product just past ±1, where Acos returns NaN.
         dot = Mathf.Clamp(dot, -1f, 1f);
 
-        return Mathf.Acos(dot) * Mathf.Rad2Deg * mio;
+        return Mathf.Acos(dot) * Mathf.Rad2Deg * sign;
     }
 
     public static Vector3 CenterTwo(Vector3 a, Vector3 b)

@@ -165,13 +165,13 @@ public class PlayerManager : MonoBehaviour
     //부스트시 켜지는 파티클 생성
     private void CreateParticle()
     {
-        GameObject rPrefab = (GameObject)Instantiate(m_boostParticlePrefab);
-        Transform rTrs = rPrefab.transform;
+        GameObject particleObj = (GameObject)Instantiate(m_boostParticlePrefab);
+        Transform rTrs = particleObj.transform;
         rTrs.parent = m_myTrs;
         rTrs.localPosition = Vector3.zero;
         rTrs.localRotation = Quaternion.identity;
 
-        m_boostParticle = rPrefab.GetComponent<ParticleEffectCtrl>();
+        m_boostParticle = particleObj.GetComponent<ParticleEffectCtrl>();
     }
     void OnDestroy()
     {
@@ -379,7 +379,7 @@ public class PlayerManager : MonoBehaviour
     public bool MaxBoostMode()
     {
         //날씨에 상태
-        bool isTrue = false;
+        bool isCharged = false;
 
         // A one-second cooldown: calls within one second of the last accepted call return false
         // and do not update boostTime.
@@ -394,14 +394,14 @@ public class PlayerManager : MonoBehaviour
         if (WeatherManager.Instance.weather == WEATHER.NONE)
         {
             CommentManager.Instance.CantBoostForWeather();
-            return isTrue;
+            return isCharged;
         }
 
 
-        isTrue = PlayerBoostMgr.Instance.BoostGageFullCharge();
+        isCharged = PlayerBoostMgr.Instance.BoostGageFullCharge();
 
         //부스트
-        if (isTrue)
+        if (isCharged)
         {
             if (m_state != PLAYER_STATE.BOOST && GameManager.Instance.GameState == GAME_STATE.PLAY)
             {
@@ -433,18 +433,18 @@ public class PlayerManager : MonoBehaviour
 
                 CommentManager.Instance.Boost();
 
-                isTrue = true;
+                isCharged = true;
             }
         }
 
-        return isTrue;
+        return isCharged;
     }
 
     //부스트발동 버튼에 의해 발동됨
     public bool BoostModeStart()
     {
         //날씨에 상태
-        bool isTrue = false;
+        bool isStarted = false;
 
         // While a boss or enemy hit is being handled, bHit is true and the button boost is refused
         // until InputLockWait clears it.
@@ -456,7 +456,7 @@ public class PlayerManager : MonoBehaviour
         if (WeatherManager.Instance.weather == WEATHER.NONE)
         {
             CommentManager.Instance.CantBoostForWeather();
-            return isTrue;
+            return isStarted;
         }
 
 
@@ -494,11 +494,11 @@ public class PlayerManager : MonoBehaviour
 
                 CommentManager.Instance.Boost();
 
-                isTrue = true;
+                isStarted = true;
             }
         }
 
-        return isTrue;
+        return isStarted;
     }
 
     public void BoostFinish()
@@ -720,19 +720,19 @@ public class PlayerManager : MonoBehaviour
                     {
                         // The swamp is remembered so ExitSwamp can tell that same object the
                         // player has left.
-                        ForestLevel08 compo = rObj.GetComponent<ForestLevel08Model>().Level08;
+                        ForestLevel08 swamp = rObj.GetComponent<ForestLevel08Model>().Level08;
 
-                        compo.StartTimeLife();
-                        m_swampSave = compo;
+                        swamp.StartTimeLife();
+                        m_swampSave = swamp;
                         EnterSwamp();
                         CommentManager.Instance.InSwamp();
                         return;
                     }
 
                     //장애물
-                    ForestObstacleModel temp2 = rObj.GetComponent<ForestObstacleModel>();
+                    ForestObstacleModel obstacleModel = rObj.GetComponent<ForestObstacleModel>();
 
-                    GameOver(temp2);
+                    GameOver(obstacleModel);
                 }
             }
             else if (m_passLayer == rCollLayer) //통과 레이어와 충돌하면

@@ -3,11 +3,11 @@ using System.Collections.Generic;
 
 public class StartItemManager : PlayItemManager {
     protected override void SkillSet() {        
-        CharacterData m_charData = TableData.m_characterTable[UserInfo.characterID];                
-        switch((SKILL)m_charData.Skill) {
+        CharacterData charData = TableData.m_characterTable[UserInfo.characterID];                
+        switch((SKILL)charData.Skill) {
         case SKILL.BOOST_100:
             ItemButton skillItem = CreateItemButton();
-            skillItem.SkillIdx = m_charData.Skill;
+            skillItem.SkillIdx = charData.Skill;
             skillItem.ClickCallBack = UseSkill;
             skillItem.ItemLength = 1;
             m_itemIcons.Add(skillItem);

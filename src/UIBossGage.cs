@@ -59,9 +59,9 @@ public class UIBossGage : MonoBehaviour
     void P_TargetLock()
     {
         Vector3 topPosition = m_targetTrs.position + Vector3.up * m_viewHeight;
-        Vector3 worldPos = m_mainCamera.WorldToScreenPoint(topPosition);
+        Vector3 screenPos = m_mainCamera.WorldToScreenPoint(topPosition);
         
-        Vector3 bossUiPosition = m_uiCamera.ScreenToWorldPoint(worldPos);
+        Vector3 bossUiPosition = m_uiCamera.ScreenToWorldPoint(screenPos);
         bossUiPosition.z = 0;
         m_myTrs.position = bossUiPosition;
     }

@@ -57,10 +57,10 @@ public class UIEnemyGage : MonoBehaviour
     void P_TargetLock()
     {
         Vector3 topPosition = m_target.MyTrs.position + Vector3.up * m_target.ChrHeight;
-        Vector3 worldPos = m_mainCamera.WorldToScreenPoint(topPosition);
-        Vector3 bossUiPosition = m_uiCamera.ScreenToWorldPoint(worldPos);
-        bossUiPosition.z = 0;
-        m_myTrs.position = bossUiPosition;
+        Vector3 screenPos = m_mainCamera.WorldToScreenPoint(topPosition);
+        Vector3 uiPosition = m_uiCamera.ScreenToWorldPoint(screenPos);
+        uiPosition.z = 0;
+        m_myTrs.position = uiPosition;
     }
 
     void P_GageLerp()

@@ -8,21 +8,21 @@ public class UseItemManager : PlayItemManager {
     private ItemButton m_skillItemBtn;
 
     protected override void SkillSet() {        
-        CharacterData m_charData = TableData.m_characterTable[UserInfo.characterID];
+        CharacterData charData = TableData.m_characterTable[UserInfo.characterID];
         if(null != m_skillItemBtn) {
             Destroy(m_skillItemBtn.gameObject);
             m_skillItemBtn = null;
         }
 
-        switch((SKILL)m_charData.Skill) {
+        switch((SKILL)charData.Skill) {
             case SKILL.NONE:            
             case SKILL.BOOST_100:            
                 break;
             default:
                 ItemButton skillItem = CreateItemButton();
-                skillItem.SkillIdx = m_charData.Skill;
+                skillItem.SkillIdx = charData.Skill;
                 skillItem.ClickCallBack = UseSkill;
-                skillItem.ItemLength = m_charData.SkillLength;
+                skillItem.ItemLength = charData.SkillLength;
                 m_skillItemBtn = skillItem;
                 break;
         }

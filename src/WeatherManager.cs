@@ -59,7 +59,7 @@ public class WeatherManager : MonoBehaviour {
 			m_currViewWeather.DestroyThis();
 		}
 
-		Transform currTrs = (Instantiate(m_weatherPrefab[(int)weather]) as GameObject).transform;
+		Transform currTrs = Instantiate(m_weatherPrefab[(int)weather]).transform;
 		m_currViewWeather = currTrs.GetComponent<WeatherElemet>();
 		
 		currTrs.parent = m_myTrs;

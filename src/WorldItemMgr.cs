@@ -189,10 +189,10 @@ public class WorldItemMgr : MonoBehaviour
 
         // The non-short-circuit | evaluates both sides. Gold drops on a 50% roll or whenever the
         // player is boosting; otherwise one random item type drops.
-        bool _bCreatGold = 5 > Random.Range(0, 10) | PLAYER_STATE.BOOST == PlayerManager.Instance.State;
+        bool bCreateGold = 5 > Random.Range(0, 10) | PLAYER_STATE.BOOST == PlayerManager.Instance.State;
 
         if (useBoost) {
-            if (_bCreatGold) {
+            if (bCreateGold) {
                 this.EnemyGoldeCreat(pivotPosY, level);
             }else {
                 // 아이템 추가
@@ -308,7 +308,7 @@ public class WorldItemMgr : MonoBehaviour
     }
 
     private void EnemyGoldeCreat(float pivotPosY, int level) {
-        bool _r = false;
+        bool sideNext = false;
 
         float defaultYPos = 0.35f;
         // The integer range excludes its max, so this spawns level or level + 1 coins.
@@ -318,11 +318,11 @@ public class WorldItemMgr : MonoBehaviour
             // Each center coin raises the column by 0.45 to 0.55. After a center coin, a 50% roll
             // makes the next coin a side coin at x ±0.4, at the same height as the center coin
             // that follows it.
-            if(_r) {
-                _r = false;
+            if(sideNext) {
+                sideNext = false;
                 this.CreateGoldCurrPosition(pivotPosY, defaultYPos, 0.4f * (Random.Range(0, 2) == 0 ? -1.0f : 1.0f), 1);
             }else {
-                _r = Random.Range(0, 2) == 0;
+                sideNext = Random.Range(0, 2) == 0;
                 this.CreateGoldCurrPosition(pivotPosY, defaultYPos, 0.0f, 1);
                 defaultYPos +=  0.25f + Random.Range(0.2f, 0.3f);
             }

@@ -50,14 +50,14 @@ public class WorldItemObj : WorldItem {
     }
 
     public override void PositionInit(float preHeight, bool rot) {
-        Vector3 _pivotPosition = this.m_pivotTrs.localPosition;
+        Vector3 pivotPos = this.m_pivotTrs.localPosition;
 
-        _pivotPosition.x = 0.0f;
-        _pivotPosition.y = preHeight;
+        pivotPos.x = 0.0f;
+        pivotPos.y = preHeight;
 
         // Local x and y are set, but the vector is written as a world position and keeps the local
         // z.
-        this.m_pivotTrs.position = _pivotPosition;
+        this.m_pivotTrs.position = pivotPos;
 
         // 회전도 초기화 해야함;
         this.m_modelTrs.localRotation = Quaternion.identity;
