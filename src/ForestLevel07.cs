@@ -75,7 +75,7 @@ public class ForestLevel07 : LevelBlock
 		{
 			// Index 7 is one past the last of the seven segments, so the whole row resets on the
 			// tick after the final segment lights.
-			if( m_currIdx == 7 )
+			if( m_currIdx == max_length )
 			{
 				m_textureAni[0].AniStop();
 				m_textureAni[1].AniStop();

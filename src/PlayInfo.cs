@@ -54,7 +54,7 @@ public class PlayInfo : MonoBehaviour
         m_continueCount = 0;
 
         startTime = Time.time;
-        m_continueGold = 500;
+        m_continueGold = PlayDefine.ContinueGold;
     }
 
     public static void ContinueInit()
@@ -71,10 +71,10 @@ public class PlayInfo : MonoBehaviour
     public static void RecoveryLife()
     {
         int tempLife = UserLife;
-        int preLife = TableData.m_characterTable[UserInfo.characterID].Life;
+        int maxLife = TableData.m_characterTable[UserInfo.characterID].Life;
         
         tempLife++;
-        tempLife = tempLife > preLife ? preLife : tempLife;
+        tempLife = tempLife > maxLife ? maxLife : tempLife;
 
         UserLife = tempLife;
     }

@@ -42,10 +42,10 @@ public class PlayerAni : MonoBehaviour
 			m_aniTexture= new Texture2D[aniLength];
 		}
 		// Paths are the prefix plus a state name, e.g. a prefix ending in "/" plus "run".
-		m_aniTexture[0] = (Texture2D)Resources.Load(defaultPath+idleStr);
-		m_aniTexture[1] = (Texture2D)Resources.Load(defaultPath+runStr);
-		m_aniTexture[2] = (Texture2D)Resources.Load(defaultPath+dieStr);
-		m_sprite.SetMainTexture(m_aniTexture[0]);
+		m_aniTexture[(int)STATE.IDLE] = (Texture2D)Resources.Load(defaultPath+idleStr);
+		m_aniTexture[(int)STATE.MOVE] = (Texture2D)Resources.Load(defaultPath+runStr);
+		m_aniTexture[(int)STATE.DIE] = (Texture2D)Resources.Load(defaultPath+dieStr);
+		m_sprite.SetMainTexture(m_aniTexture[(int)STATE.IDLE]);
 	}
 
 	void Start()

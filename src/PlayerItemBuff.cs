@@ -22,40 +22,40 @@ public class PlayerItemBuff : MonoBehaviour
 	public void MagnetWorldItem(bool isItem)
 	{
 		// An item pickup doubles the buff duration compared with other triggers.
-		m_buff[0].Active(isItem?2.0f:1.0f);
+		m_buff[(int)ITEM_STATE.MAGNET].Active(isItem?2.0f:1.0f);
 		if(UserInfo.characterID==0)
 		CommentManager.Instance.GetWorldItem(ITEM_STATE.MAGNET);
 	}
 	public void Recovery(bool isItem)
 	{
-		m_buff[1].Active(isItem?2.0f:1.0f);
+		m_buff[(int)ITEM_STATE.RECOVERY].Active(isItem?2.0f:1.0f);
 		if(UserInfo.characterID==0)
 		CommentManager.Instance.GetWorldItem(ITEM_STATE.RECOVERY);
 	}
 	public void BoostBuff(bool isItem)
 	{
-		m_buff[2].Active(isItem?2.0f:1.0f);
+		m_buff[(int)ITEM_STATE.BOOST].Active(isItem?2.0f:1.0f);
 		if(UserInfo.characterID==0)
 		CommentManager.Instance.GetWorldItem(ITEM_STATE.BOOST);
 	}
 	public bool Shield(bool isItem)
 	{
 		// Returns true only when this call raised a shield that was not already up.
-		bool returnVoid = !m_buff[3].IsActive;
-		m_buff[3].Active(isItem?2.0f:1.0f);
+		bool isNewShield = !m_buff[(int)ITEM_STATE.SHEIDE].IsActive;
+		m_buff[(int)ITEM_STATE.SHEIDE].Active(isItem?2.0f:1.0f);
 		if(UserInfo.characterID==0)
 		CommentManager.Instance.GetWorldItem(ITEM_STATE.SHEIDE);
-		return returnVoid;
+		return isNewShield;
 	}
 	
 	public void BreakShield()
 	{
-		m_buff[3].InActive();
+		m_buff[(int)ITEM_STATE.SHEIDE].InActive();
 	}
 
 	public void MoneyBuff(bool isItem)
 	{
-		m_buff[4].Active(isItem?2.0f:1.0f);
+		m_buff[(int)ITEM_STATE.MONEY].Active(isItem?2.0f:1.0f);
 		if(UserInfo.characterID==0)
 			CommentManager.Instance.GetWorldItem(ITEM_STATE.MONEY);
 	}

@@ -53,7 +53,7 @@ public class PlayerRenderCtrl : MonoBehaviour {
     {
         m_time = 0;
         m_startLerp = m_defulatColor.a;
-        m_endLerp = 0.5f;
+        m_endLerp = maxAlpha;
         UpdateFnc = BlingFinishFnc;   
     }
 
