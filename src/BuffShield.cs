@@ -39,7 +39,7 @@ public class BuffShield : BuffInterface
 
 	}
 
-	void P_TimeDiscount()
+	void P_Rotate()
 	{
 		m_shieldTrs.Rotate(Vector3.up, Time.deltaTime *m_rotSpeed);
 	}
@@ -64,7 +64,7 @@ public class BuffShield : BuffInterface
 			m_isActive =true;
 			// Resets rotation so each activation starts from the same orientation.
 			m_shieldTrs.localRotation = Quaternion.identity;
-			RotateFnc= P_TimeDiscount;
+			RotateFnc= P_Rotate;
 			m_shieldObj.SetActive(true);
 			EnableParticle();
 			m_buffUI.In();

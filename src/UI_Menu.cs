@@ -168,7 +168,7 @@ public class UI_Menu : MonoBehaviour
 			{
 				UserInfo.m_bFirstKakao = 2;
 
-				SendToDBShaderKakao();
+				SendToDBShareKakao();
 				// The flag is lowered after the request is sent, and the wait opens the link only
 				// once the callback raises it.
 				m_dbSendBool.bValue = false;
@@ -181,7 +181,7 @@ public class UI_Menu : MonoBehaviour
 		}
 	}
 
-	private void SendToDBShaderKakao()
+	private void SendToDBShareKakao()
 	{
 		DBManager.Instance.UpdateKakaoLink(UserInfo.socialD, UserInfo.m_bFirstKakao);
 		DBManager.Instance.WaitCallBackFnc = SendKaKaoCallBack;
@@ -201,11 +201,11 @@ public class UI_Menu : MonoBehaviour
 		{
 			if (false == UnityToAndroid.isNetworkConn)
 			{
-				UIConnectState.CreateError(SendToDBShaderKakao);
+				UIConnectState.CreateError(SendToDBShareKakao);
 			}
 			else
 			{
-				SendToDBShaderKakao();
+				SendToDBShareKakao();
 			}
 		}
 	}
@@ -225,7 +225,7 @@ public class UI_Menu : MonoBehaviour
 			{
 				UserInfo.m_bFirstWeb = 2;
 
-				SendToDBShaderWeb();
+				SendToDBShareWeb();
 				m_dbSendBool.bValue = false;
 				AdLoadWait.Instance.Wait(OpenWebLinke, m_dbSendBool);
 			}
@@ -241,7 +241,7 @@ public class UI_Menu : MonoBehaviour
         UnityToAndroid.getInst().RenreviaMove();
     }
 
-	private void SendToDBShaderWeb()
+	private void SendToDBShareWeb()
 	{
 		DBManager.Instance.UpdateHomePage(UserInfo.socialD, UserInfo.m_bFirstWeb);
 		DBManager.Instance.WaitCallBackFnc = SendWebCallBack;
@@ -257,11 +257,11 @@ public class UI_Menu : MonoBehaviour
 		{
 			if (false == UnityToAndroid.isNetworkConn)
 			{
-				UIConnectState.CreateError(SendToDBShaderWeb);
+				UIConnectState.CreateError(SendToDBShareWeb);
 			}
 			else
 			{
-				SendToDBShaderWeb();
+				SendToDBShareWeb();
 			}
 		}
 	}
