@@ -78,7 +78,7 @@ public class ObstacleManager : MonoBehaviour
 		m_distanceLine.Init();
 		m_levelManager.Init();
 		
-		// The first five blocks are spawned at once, each starting to move after a growing delay.
+		// The first five blocks are spawned at once, each starting to move after its own short delay.
 		CreateNewObstacle(0f);
 		// The first marker is placed halfway to the first block.
 		m_distanceLine.CreateLine(preCreatPos * 0.5f, m_levelManager.CurrLevel);

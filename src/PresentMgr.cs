@@ -114,19 +114,19 @@ public class PresentMgr : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Each coin takes the biggest piece of 100, 10 or 1 that the rest allows. Example: 36 becomes
-	/// 10, 10, 10, then six coins of 1.
+	/// Each coin is 100 while more than 100 is left, 10 while more than 10 is left, else 1. Example:
+	/// 36 becomes 10, 10, 10, then six coins of 1.
 	/// </summary>
 	void CreateMoney() {
-		int currMoney;
+		int coinMoney;
 		if(m_currMoney > 100) {
-			currMoney = 100;
+			coinMoney = 100;
 			m_currMoney -= 100;
 		} else if(m_currMoney > 10) {
-			currMoney = 10;
+			coinMoney = 10;
 			m_currMoney -= 10;
 		} else {
-			currMoney = 1;
+			coinMoney = 1;
 			m_currMoney -= 1;
 		}
 
@@ -134,7 +134,7 @@ public class PresentMgr : MonoBehaviour {
 		// -0.5 to 1 times that distance, so coin paths spread out.
 		Vector3 dirPos = m_goldStartPos.position + (Vector3.up*m_moneyDistance) + (Vector3.right*(m_moneyDistance*(Random.Range(-0.5f, 1f))));
 		(Instantiate(m_goldPrefab) as GameObject).GetComponent<PresentGold>()
-			.StartPos(m_goldStartPos.position, m_goldEndPos.position, dirPos, currMoney);
+			.StartPos(m_goldStartPos.position, m_goldEndPos.position, dirPos, coinMoney);
 	}
 
 	void P_VoidFnc() {

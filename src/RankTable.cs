@@ -17,23 +17,23 @@ public static class RankTable
 	public static List<RankUser> m_rankUser = new List<RankUser>();
 	
 	/// <summary>
-	/// Data is "step,name" pairs separated by commas. Rows are appended to any existing entries,
-	/// and a non-numeric step makes int.Parse throw.
+	/// Data is "step,name" pairs separated by commas, written to rows 0.. of the list (a blank row
+	/// is added for each pair); a non-numeric step makes int.Parse throw.
 	/// </summary>
 	public static void SetTable(string data)
 	{
 		if(string.Empty != data)
 		{
 			string[] rankTable = data.Split(',');
-			int num;
+			int row;
 			for (int i = 0; i < rankTable.Length; i+= 2)
 			{
-				num = i / 2;
+				row = i / 2;
 				m_rankUser.Add(new RankUser());
-				m_rankUser[num].clearStep = int.Parse(rankTable[i]);
-				m_rankUser[num].name = rankTable[i+1];
+				m_rankUser[row].clearStep = int.Parse(rankTable[i]);
+				m_rankUser[row].name = rankTable[i+1];
 				// The player's own row must match both the user name and the stored score.
-				m_rankUser[num].isMe = m_rankUser[num].name == UserInfo.userName && m_rankUser[num].clearStep == UserInfo.Score;
+				m_rankUser[row].isMe = m_rankUser[row].name == UserInfo.userName && m_rankUser[row].clearStep == UserInfo.Score;
 			}
 		}
 	}
