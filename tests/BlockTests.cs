@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
@@ -14,13 +13,6 @@ public class BlockTests
     // Signed in by itself, the first-login pop-ups closed, the shop open.
     const string Ready = "wait 11\nsend Popups ClosePopUP\nsend MenuTuto(Clone) DestoryThis\nsend MenuMgr StartReady\nwait 1";
     const string Load = "send StartReady GoGo\nwait 3\nsend Toon(Clone) Ok\nwait 2\nsend PlayTuto(Clone) DestoryThis\nwait 3";
-
-    // Taps with a pause, `each` after every tap and `every` after each tenth.
-    static string Taps(int count, float gap, string each, string every)
-    {
-        return string.Join("\n", Enumerable.Range(1, count).Select(i => "tap\nwait " + gap.ToString(CultureInfo.InvariantCulture)
-            + (each == null ? "" : "\n" + each) + (i % 10 == 0 ? "\n" + every : "")));
-    }
 
     // The shop's prices; a pick shows its line or is refused (gold, recovery on a life-0 character,
     // the 100-step boost on a character with that skill); a second touch releases it (its gold free again);
@@ -78,7 +70,7 @@ public class BlockTests
     [Fact]
     public void TapsClimbStepByStepToTheNextLevel()
     {
-        Assert.Contains("Level: 2\n", Play.Shows(Play.Run(Play.Script(Ready, Load, Taps(80, 0.3f, "show LevelUpView", null)))));
+        Assert.Contains("Level: 2\n", Play.Shows(Play.Run(Play.Script(Ready, Load, Play.Taps(80, 0.3f, "show LevelUpView", null)))));
     }
 
     // The next rank and the steps to it; a rival's marker where it stopped, once near; two ranks on one
@@ -88,7 +80,7 @@ public class BlockTests
     {
         // On a server of its own (rivals at 10, 10, 60, 90, 150 steps): the ranks don't depend on other tests' scores.
         string output = Play.RunWithServer(json => json.Replace("\"score\": 30", "\"score\": 10"), Play.Script(Ready, "send ItemView(Clone)[5] Click", Load,
-            "show RankDistance", "show RankMarkers", Taps(80, 0.3f, null, "show RankDistance\nshow RankMarkers"),
+            "show RankDistance", "show RankMarkers", Play.Taps(80, 0.3f, null, "show RankDistance\nshow RankMarkers"),
             "send StartItems/ItemButton(Clone) Click", "wait 30", "show RankDistance"));
         List<string> shows = Play.Shows(output);
         Assert.Equal("Rank: 5\nDistance: 10\n", shows[0]);

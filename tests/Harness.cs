@@ -95,6 +95,13 @@ public static class Play
         return string.Join("\n", lines) + "\n";
     }
 
+    // Taps with a pause, `each` after every tap and `every` after each tenth.
+    public static string Taps(int count, float gap, string each, string every)
+    {
+        return string.Join("\n", Enumerable.Range(1, count).Select(i => "tap\nwait " + gap.ToString(CultureInfo.InvariantCulture)
+            + (each == null ? "" : "\n" + each) + (i % 10 == 0 ? "\n" + every : "")));
+    }
+
     // The [show] lines printed by each "> show" command, in order.
     public static List<string> Shows(string output)
     {

@@ -20,19 +20,13 @@ public class PlayTests
         return string.Join("\n", lines);
     }
 
-    // Taps four times a second, each followed by the given lines.
-    static string Taps(int count, params string[] after)
-    {
-        return string.Join("\n", Enumerable.Repeat(string.Join("\n", new[] { "tap", "wait 0.25" }.Concat(after)), count));
-    }
-
     // The character's lines: the fixed "no weather" line on a refused boost, pass lines while
     // climbing, a death line on a hit, a boost line on the start item's boost, the fixed line per item used.
     [Fact]
     public void CharacterCommentsFollowTheRun()
     {
         string output = Play.Run(Play.Script(Start(0, 3, 5), "send BoostButton ClickBoostButton", "show Comment", "wait 3", "show Comment",
-            Taps(40, "show Comment", "show TestDebug"), "send StartItems/ItemButton(Clone) Click", "show Comment", "wait 30",
+            Play.Taps(40, 0.25f, "show Comment\nshow TestDebug", null), "send StartItems/ItemButton(Clone) Click", "show Comment", "wait 30",
             "send UseItems/ItemButton(Clone) Click", "show Comment", "wait 0.1", "send UseItems/ItemButton(Clone) Click", "show Comment"));
         List<string> shows = Play.Shows(output);
         Assert.Equal("Line: No boost in this weather!\n", shows[0]);
@@ -52,7 +46,7 @@ public class PlayTests
     {
         string file = Path.Combine(Application.persistentDataPath, "ScreenShot.png");
         File.Delete(file);
-        string output = Play.Run(Play.Script(Start(), Taps(200), "wait 1", "send FinishCapture ClickShare"), "GAME_SEED=3");
+        string output = Play.Run(Play.Script(Start(), Play.Taps(200, 0.25f, null, null), "wait 1", "send FinishCapture ClickShare"), "GAME_SEED=3");
         Assert.Contains("[phone] CallScreenShotShare", output);
         Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, File.ReadAllBytes(file).Take(4).ToArray());
     }
